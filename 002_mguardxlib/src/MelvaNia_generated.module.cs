@@ -973,7 +973,7 @@ internal static unsafe bool ReadUInt32SettingValue(guardxlib.commands.bs* a, gua
     }
     else
     {
-        found = eru(text, value);
+        found = ParseUInt32(text, value);
     }
     return found;
 }

@@ -29,7 +29,7 @@ internal partial class Module1
         else
         {
             // When the setting is present, the result of the integer parse is returned as is.
-            result = dpz(value, (int*)target);
+            result = ParseInt32(value, (int*)target);
         }
         return result;
     }
@@ -54,7 +54,7 @@ internal partial class Module1
         }
         else
         {
-            result = dpz(value, (int*)target);
+            result = ParseInt32(value, (int*)target);
         }
         return result;
     }
@@ -79,7 +79,7 @@ internal partial class Module1
         }
         else
         {
-            result = dpz(value, (int*)target);
+            result = ParseInt32(value, (int*)target);
         }
         return result;
     }
@@ -117,7 +117,7 @@ internal partial class Module1
         }
         else
         {
-            result = dpz(value, (int*)target);
+            result = ParseInt32(value, (int*)target);
         }
         return result;
     }
@@ -747,8 +747,8 @@ internal partial class Module1
         }
         else
         {
-            // On a parse failure, dest holds whatever dpz left in it, not Default.
-            if (dpz(value, dest))
+            // On a parse failure, dest holds whatever ParseInt32 left in it, not Default.
+            if (ParseInt32(value, dest))
                 found = true;
             else
                 found = false;
@@ -785,7 +785,7 @@ internal partial class Module1
         }
         else
         {
-            if (dpz(value, (int*)dest))
+            if (ParseInt32(value, (int*)dest))
                 found = true;
             else
                 found = false;
@@ -946,7 +946,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The same as epq for an unsigned value, parsed through eru.
+    /// The same as epq for an unsigned value, parsed through ParseUInt32.
     /// </summary>
     internal static unsafe uint epy(CParameterStore* store, uint* dest, sbyte* pName, uint Default, bool* pDefaultUsed)
     {
@@ -961,7 +961,7 @@ internal partial class Module1
         }
         else
         {
-            if (eru(value, dest))
+            if (ParseUInt32(value, dest))
                 found = true;
             else
                 found = false;
@@ -990,7 +990,7 @@ internal partial class Module1
         // the count times 12 plus the array base.
         if ((uint)(*(int*)((nint)list + 8)) >= (uint)(*(int*)((nint)list + 4)))
         {
-            ers(list, 0);
+            erp((df*)list, 0);
         }
         // Copies NewElement into the next inline slot. For count 3, the slot starts 36 bytes into
         // the array.

@@ -58,6 +58,46 @@ namespace mguardxlib
         public unsafe string GetWString(uint uId) { return new string(m_pLangManager->GetString((LangSup.StringId)uId)); }
 
         /// <summary>
+        /// The folder of the language files; it is put in front of each file name as it is.
+        /// </summary>
+        public unsafe void SetPath(string path)
+        {
+            char* pszPath;
+            using (new msclr.interop.q(&pszPath, path))
+            {
+                m_pLangManager->SetPath(pszPath);
+            }
+        }
+
+        /// <summary>
+        /// Loads the language kept by SetCurrentLanguage, English when none is kept, and returns its
+        /// code.
+        /// </summary>
+        public unsafe string LoadLanguage() { return new string(m_pLangManager->LoadLanguage()); }
+
+        public unsafe void SetCurrentLanguage(string languageCode)
+        {
+            char* pszCode;
+            using (new msclr.interop.q(&pszCode, languageCode))
+            {
+                m_pLangManager->SetCurrentLanguage(pszCode);
+            }
+        }
+
+        public unsafe System.Collections.Generic.List<string> GetAvailableLanguages() { return m_pLangManager->GetAvailableLanguages(); }
+
+        public unsafe string GetNativeName(string languageCode)
+        {
+            char* pszCode;
+            using (new msclr.interop.q(&pszCode, languageCode))
+            {
+                return m_pLangManager->GetNativeName(pszCode);
+            }
+        }
+
+        public unsafe void SetLogger(IntPtr logger) { m_pLangManager->SetLogger((void*)logger); }
+
+        /// <summary>
         /// Reset runs before FreeHGlobal so the manager can release what it holds while its memory
         /// is still valid. Nulling the field afterwards makes a second call do nothing. That
         /// matters because the finalizer and Dispose can both reach this method.

@@ -1,0 +1,12 @@
+namespace msclr
+{
+namespace interop
+{
+/// <summary>
+/// The common base of the marshal contexts, such as q. It holds nothing of its own.
+/// </summary>
+internal class context_node_base {
+}
+}
+
+}
