@@ -100,19 +100,30 @@ namespace ScanService
             return File.ReadAllLines(file, Encoding.UTF8).Where(line => line.Trim().Length > 0 && !line.StartsWith("#"));
         }
 
+        /// <summary>
+        /// The next pipe instance is made before a connected one is served, so that a client always
+        /// finds one waiting.
+        /// </summary>
         void Listen()
         {
-            while (!m_stopping)
+            NamedPipeServerStream pipe = NewPipe();
+            while (true)
             {
-                NamedPipeServerStream pipe = new NamedPipeServerStream(PipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances);
                 pipe.WaitForConnection();
                 if (m_stopping)
                 {
                     pipe.Dispose();
                     break;
                 }
-                ThreadPool.QueueUserWorkItem(delegate { Serve(pipe); });
+                NamedPipeServerStream connected = pipe;
+                pipe = NewPipe();
+                ThreadPool.QueueUserWorkItem(delegate { Serve(connected); });
             }
+        }
+
+        static NamedPipeServerStream NewPipe()
+        {
+            return new NamedPipeServerStream(PipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances);
         }
 
         void Serve(NamedPipeServerStream pipe)

@@ -65,7 +65,7 @@ namespace MelveTro
             int spamvalue = 0;
 
             CMStdReturnValue ret = pipeClient.ScanSpamCommand(header, textBody, htmlBody,mailInfo.m_subject,mailInfo.m_From,mailInfo.m_To,mailInfo.dwMsgID, ref spamvalue).Value;
-            if (ret == CMStdReturnValue.CM_STD_RET_OK)
+            if (ret == CMStdReturnValue.RV_OK)
             {
                 if (spamvalue == 1)
                     spamLevel = ESpamLevel.kePossibleSpam;
@@ -90,7 +90,7 @@ namespace MelveTro
 			                                                 	data,
 			                                                 	data.Length,
 			                                                 	ref virusFound).Value;
-            if (ret == CMStdReturnValue.CM_STD_RET_OK)
+            if (ret == CMStdReturnValue.RV_OK)
             {
                 return virusFound;
             }
@@ -111,17 +111,17 @@ namespace MelveTro
 		{
 			if(!LoadSettings())
 			{
-				Log("Could not load configuration", CMLogType.CM_LOG_ERROR);
+				Log("Could not load configuration", CMLogType.MLOG_ALERT);
 				return false; // quit program
 			}
 			else if(!bScanningAllowed)
 			{
-                Log("No license available, scanning not allowed", CMLogType.CM_LOG_INFO);
+                Log("No license available, scanning not allowed", CMLogType.MLOG_INFO);
 				return false; // quit program
             }
 			if (!_mapiSetting.m_bScanEmail && !_mapiSetting.m_bSpamCheck)
 			{
-				Log("ignore email (scanemail and scanspam is disabled)", CMLogType.CM_LOG_ERROR);
+				Log("ignore email (scanemail and scanspam is disabled)", CMLogType.MLOG_ALERT);
 				return false;
 			}
 
@@ -170,7 +170,7 @@ namespace MelveTro
 
             CMStdReturnValue ret = pipeClient.GetMAPISettingsCommand(ref _mapiSetting.m_bSaveToQu, ref _mapiSetting.m_bScanEmail, ref _mapiSetting.m_bShowScanWindow, ref _mapiSetting.m_dwBuildNr,
                     ref _mapiSetting.m_dwVdbDate, ref _mapiSetting.m_dwDisclaimerR, ref _mapiSetting.m_dwDisclaimerS, ref _mapiSetting.m_bSpamCheck, ref spamaction, ref bCloseWindow, ref bScanningAllowed).Value;
-            if (ret == CMStdReturnValue.CM_STD_RET_OK)
+            if (ret == CMStdReturnValue.RV_OK)
             {
                 _mapiSetting.m_dwSpamAction = (ESpamAction)spamaction;
                 return true;
@@ -272,7 +272,7 @@ namespace MelveTro
                                                                 ref s.ContactAdress, ref s.ContactPhone, ref s._contactHomepage, ref s.ContactOffice,
                                                                 ref s.ContactCost, ref s.ContactMail, ref s.ContactName, ref s.ContactVirushotline,
                                                                 ref s.AnalysisLab, ref s.LicenseRequiredPageUrl, ref s.VirusFoundPageUrl, ref s._productName,
-                                                                ref s.IsScanningAllowedWithoutLicense, ref s.IsRightToLeft).Value == CMStdReturnValue.CM_STD_RET_OK);
+                                                                ref s.IsScanningAllowedWithoutLicense, ref s.IsRightToLeft).Value == CMStdReturnValue.RV_OK);
             }
 
 

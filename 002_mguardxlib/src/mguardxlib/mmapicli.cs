@@ -124,6 +124,31 @@ namespace mguardxlib
         MLOG_INFO = 0xF00,
         MLOG_DBG = 0xF000,
         MLOG_SYS = 0xF0000,
+        /// <summary>
+        /// Critical runtime error, such as an infection found; a bit of the MLOG_ALERT digit.
+        /// </summary>
+        keRuntime_Crit = 0x1,
+        /// <summary>
+        /// Runtime event at an external interface, such as a mail client add-in; a bit of the
+        /// MLOG_ALERT digit.
+        /// </summary>
+        keRuntime_Ext_If = 0x2,
+        /// <summary>
+        /// Information about an e-mail; a bit of the MLOG_INFO digit.
+        /// </summary>
+        keInfo_Email = 0x100,
+        /// <summary>
+        /// Runtime event of the virus scan; a bit of the MLOG_INFO digit.
+        /// </summary>
+        keRuntime_Virus = 0x200,
+        /// <summary>
+        /// Information about an action taken; a bit of the MLOG_INFO digit.
+        /// </summary>
+        keAction_Info = 0x400,
+        /// <summary>
+        /// Detail of an uninterrupted run, for debugging; a bit of the MLOG_DBG digit.
+        /// </summary>
+        keRuntime_Uninterrupt = 0x1000,
     }
 
     public enum CMRemoverHint
