@@ -1,4 +1,4 @@
-using System.IO;
+using guardxcslib;
 using mguardxlib;
 using Xunit;
 
@@ -8,54 +8,45 @@ namespace Tests
 {
     public class LanguageTests
     {
-        const uint NativeLanguageName = 1;
         const uint ScanResultClean = 588;
-        const uint ScanResultInfected = 589;
         const string ImageFolder = @"..\image\";
 
         [Fact]
-        public void LoadsTheKeptLanguageAndItsTexts()
+        public void J9_LanguageIsLoadedSavedAndReloaded()
         {
-            File.Delete(Path.Combine("..", "image", "language.txt"));
-            using (CMLanguage language = new CMLanguage())
+            CLanguage.SaveLanguage("en");
+            CLanguage.LoadLanguageFile();
+            Assert.Equal("en", CLanguage.Language);
+            Assert.Equal("This e-mail was scanned by %s. No threats were found.", CLanguage.Get(vuText.WINTEXT_SCAN_RESULT_CLEAN));
+            try
             {
-                language.SetPath(ImageFolder);
-                Assert.Equal("en", language.LoadLanguage());
-                Assert.Contains("%s", language.GetString(ScanResultClean));
-                Assert.StartsWith("WARNING", language.GetString(ScanResultInfected));
-
-                language.SetCurrentLanguage("de");
-                Assert.StartsWith("WARNING", language.GetString(ScanResultInfected));
-                Assert.Equal("de", language.LoadLanguage());
-                Assert.StartsWith("WARNUNG", language.GetString(ScanResultInfected));
-                Assert.Equal("Deutsch", language.GetString(NativeLanguageName));
-                language.SetCurrentLanguage("en");
+                CLanguage.SaveLanguage("de");
+                Assert.True(CLanguage.IsCurrentLanguage("DE"));
+                CLanguage.LoadLanguageFile();
+                Assert.Equal("de", CLanguage.Language);
+                Assert.StartsWith("WARNUNG: %s", CLanguage.Get(vuText.WINTEXT_SCAN_RESULT_INFECTED));
+                Assert.Equal(new[] { "de", "en" }, CLanguage.GetAvailableLanguages());
+                Assert.Equal("Deutsch", CLanguage.GetNativeName("de"));
+                Assert.Equal("English", CLanguage.GetNativeName("en"));
+            }
+            finally
+            {
+                CLanguage.SaveLanguage("en");
+                CLanguage.LoadLanguageFile();
             }
         }
 
         [Fact]
-        public void ListsLanguagesWithNativeNames()
-        {
-            using (CMLanguage language = new CMLanguage())
-            {
-                language.SetPath(ImageFolder);
-                Assert.Equal(new[] { "de", "en" }, language.GetAvailableLanguages());
-                Assert.Equal("Deutsch", language.GetNativeName("de"));
-                Assert.Equal("English", language.GetNativeName("en"));
-                Assert.Equal("", language.GetNativeName("xx"));
-            }
-        }
-
-        [Fact]
-        public void MissingTextReadsAsEmpty()
+        public void MissingTextOrLanguageReadsAsEmpty()
         {
             using (CMLanguage language = new CMLanguage())
             {
                 Assert.Equal("", language.GetString(ScanResultClean));
                 language.SetPath(ImageFolder);
-                language.LoadLanguage();
+                Assert.Equal("en", language.LoadLanguage());
                 Assert.Equal("", language.GetString(2));
                 Assert.Equal("", language.GetString(100000));
+                Assert.Equal("", language.GetNativeName("xx"));
             }
         }
     }
