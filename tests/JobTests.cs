@@ -155,8 +155,8 @@ namespace Tests
             Assert.Contains(AddIn.Service.LoggedLines, line => line == "0x00F00\t[OUTLOOK] No license available, scanning not allowed");
 
             AddIn.Configure("ScanEmail", "0", "SpamCheck", "0");
-            Outlook.MailItem unchecked_ = AddIn.Receive("eicar.eml");
-            unchecked_.Display();
+            Outlook.MailItem disabled = AddIn.Receive("eicar.eml");
+            disabled.Display();
             Assert.Contains(AddIn.Service.LoggedLines, line => line == "0x0000F\t[OUTLOOK] ignore email (scanemail and scanspam is disabled)");
 
             AddIn.Configure();
@@ -171,7 +171,7 @@ namespace Tests
                 AddIn.Service.Start();
             }
 
-            foreach (Outlook.MailItem mail in new[] { unlicensed, unchecked_, unreached })
+            foreach (Outlook.MailItem mail in new[] { unlicensed, disabled, unreached })
             {
                 Outlook.MailItem saved = AddIn.Saved(mail);
                 Assert.Equal("Please find the invoice attached.\n", saved.Body.Replace("\r\n", "\n"));

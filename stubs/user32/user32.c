@@ -35,11 +35,6 @@ void *LoadCursor(void *instance, intptr_t cursor_name)
     return instance == 0 ? (void *)cursor_name : 0;
 }
 
-void *LoadCursorA(void *instance, intptr_t cursor_name)
-{
-    return LoadCursor(instance, cursor_name);
-}
-
 void *SetCursor(void *cursor)
 {
     void *previous = current_cursor;
