@@ -143,13 +143,13 @@ internal partial class Module1
 
     internal static unsafe FileShareStruct* czw(FileShareStruct* a, FileShareStruct* source)
     {
-        System.Buffer.MemoryCopy(source, a, 32, 32);
+        *a = *source;
         return a;
     }
 
     internal static unsafe ChartOptionsStruct* czp(ChartOptionsStruct* a, ChartOptionsStruct* source)
     {
-        System.Buffer.MemoryCopy(source, a, 64, 64);
+        *a = *source;
         return a;
     }
 

@@ -90,16 +90,19 @@ internal unsafe struct LanguageManager
     internal char* LoadLanguage()
     {
         string code = DefaultLanguage;
+        Dictionary<uint, string> texts = null;
         string chosen = FilePath(ChosenLanguageFile);
         if (File.Exists(chosen))
         {
             string kept = File.ReadAllText(chosen, Encoding.UTF8).Trim();
-            if (kept.Length > 0 && File.Exists(FilePath(kept + FileExtension)))
+            texts = kept.Length > 0 ? ReadTexts(kept) : null;
+            if (texts != null)
                 code = kept;
             else
                 Log("Language file for \"" + kept + "\" not found, using " + DefaultLanguage);
         }
-        Dictionary<uint, string> texts = ReadTexts(code);
+        if (texts == null)
+            texts = ReadTexts(code);
         if (texts == null)
         {
             Log("Language file " + FilePath(code + FileExtension) + " not found");
