@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using guardxcslib;
 using mguardxlib;
 using Xunit;
@@ -33,6 +36,32 @@ namespace Tests
             {
                 CLanguage.SaveLanguage("en");
                 CLanguage.LoadLanguageFile();
+            }
+        }
+
+        [UnmanagedFunctionPointer(CallingConvention.StdCall, CharSet = CharSet.Unicode)]
+        delegate void LogSink(string message);
+
+        [Fact]
+        public void KeptLanguageWithoutFileLoadsEnglishAndTellsTheLogger()
+        {
+            CLanguage.LoadLanguageFile();
+            List<string> messages = new List<string>();
+            LogSink sink = messages.Add;
+            CLanguage.SetLogger(Marshal.GetFunctionPointerForDelegate(sink));
+            try
+            {
+                CLanguage.SaveLanguage("xx");
+                CLanguage.LoadLanguageFile();
+                Assert.Equal("en", CLanguage.Language);
+                Assert.Contains("\"xx\"", Assert.Single(messages));
+            }
+            finally
+            {
+                CLanguage.SaveLanguage("en");
+                CLanguage.LoadLanguageFile();
+                CLanguage.SetLogger(IntPtr.Zero);
+                GC.KeepAlive(sink);
             }
         }
 

@@ -43,9 +43,6 @@ internal unsafe struct LanguageManager
     const string DefaultLanguage = "en";
     const uint NativeLanguageName = 1;
 
-    [UnmanagedFunctionPointer(CallingConvention.StdCall, CharSet = CharSet.Unicode)]
-    delegate void Logger(string message);
-
     char* m_pszPath;
     LanguageTable* m_pTable;
 
@@ -151,8 +148,10 @@ internal unsafe struct LanguageManager
 
     void Log(string message)
     {
-        if (m_pTable != null && m_pTable->m_pLogger != null)
-            Marshal.GetDelegateForFunctionPointer<Logger>((IntPtr)m_pTable->m_pLogger)(message);
+        if (m_pTable == null || m_pTable->m_pLogger == null)
+            return;
+        fixed (char* pszMessage = message)
+            ((delegate* unmanaged[Stdcall]<char*, void>)m_pTable->m_pLogger)(pszMessage);
     }
 
     /// <summary>
