@@ -70,12 +70,23 @@ namespace Tests
             Assert.Equal("Lunch on Friday", AddIn.Saved(clean).Subject);
             Assert.Equal(SpamMarker, AddIn.Property(AddIn.Saved(spam), "AntivirusSpamcheck"));
 
+            Outlook.MailItem internalMail = AddIn.Application.CreateItem(Outlook.OlItemType.olMailItem);
+            internalMail.Subject = "lottery winner";
+            internalMail.Body = "Act now: wire transfer.";
+            internalMail.Move(AddIn.Folder(Outlook.OlDefaultFolders.olFolderInbox));
+            internalMail.Display();
+            Assert.Equal("lottery winner", AddIn.Saved(internalMail).Subject);
+            Assert.Equal(SpamMarker, AddIn.Property(AddIn.Saved(internalMail), "AntivirusSpamcheck"));
+
             AddIn.Configure("SpamAction", "2");
             Outlook.MailItem moved = AddIn.Receive("spam.eml");
             moved.Display();
             Outlook.MailItem inJunk = AddIn.Saved(moved);
             Assert.Same(AddIn.Folder(Outlook.OlDefaultFolders.olFolderJunk), inJunk.Parent);
             Assert.Equal("You are our lottery winner", inJunk.Subject);
+            Outlook.MailItem possibleNotMoved = AddIn.Receive("possiblespam.eml");
+            possibleNotMoved.Display();
+            Assert.Equal("***(New Add-in)POSSIBLE SPAM*** Your weekly offers", AddIn.Saved(possibleNotMoved).Subject);
         }
 
         [Fact]

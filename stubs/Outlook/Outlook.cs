@@ -8,6 +8,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using MimeKit;
 using MimeKit.Cryptography;
 
@@ -315,7 +316,7 @@ namespace Microsoft.Office.Interop.Outlook
                 case "http://schemas.microsoft.com/mapi/proptag/0x007D001F": // PR_TRANSPORT_MESSAGE_HEADERS
                     return m_data.TransportHeaders;
                 case "http://schemas.microsoft.com/mapi/proptag/0x6E010003": // PR_SECURITY_FLAGS
-                    return m_data.Signed ? SECFLAG_SIGNED : 0;
+                    return m_data.Signed ? (object)SECFLAG_SIGNED : null;
                 default:
                     return null;
             }
@@ -332,11 +333,15 @@ namespace Microsoft.Office.Interop.Outlook
         }
 
         /// <summary>
-        /// The property under its schema name, null for one this stand-in does not know.
+        /// The property under its schema name. A property that the item does not have, or that this
+        /// stand-in does not know, raises a COMException (MAPI_E_NOT_FOUND).
         /// </summary>
         public dynamic GetProperty(string SchemaName)
         {
-            return m_getProperty(SchemaName);
+            object value = m_getProperty(SchemaName);
+            if (value == null)
+                throw new COMException("The property \"" + SchemaName + "\" is unknown or cannot be found.", unchecked((int)0x8004010F));
+            return value;
         }
     }
 

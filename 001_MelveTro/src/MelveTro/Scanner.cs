@@ -40,7 +40,7 @@ namespace MelveTro
             private CancellationTokenSource cts = new CancellationTokenSource();
             /// <summary>
             /// Holds the EntryIDs that are queued or being scanned. This keeps a mail from being
-            /// queued twice until its scan finishes.
+            /// queued twice until its scan finishes. The caller's thread and the worker lock it.
             /// </summary>
             private HashSet<string> beingProcessed = new HashSet<string>();
 
@@ -56,13 +56,15 @@ namespace MelveTro
             {
                 // HashSet.Add returns false for an EntryID already present, so a duplicate request
                 // is dropped here.
-                if (beingProcessed.Add(item.EntryID))
-                    queue.Add(item.EntryID);
+                lock (beingProcessed)
+                    if (beingProcessed.Add(item.EntryID))
+                        queue.Add(item.EntryID);
             }
 
             public bool Contains(string entryId)
             {
-                return beingProcessed.Contains(entryId);
+                lock (beingProcessed)
+                    return beingProcessed.Contains(entryId);
             }
             private void ProcessThread()
             {
@@ -71,15 +73,23 @@ namespace MelveTro
                     // Take blocks until an EntryID arrives. Cancellation is only checked between
                     // items, so a waiting worker does not see it.
                     var entryid = queue.Take();
-                    var item = Globals.ThisAddIn.GetMailItem(entryid);
+                    try
+                    {
+                        var item = Globals.ThisAddIn.GetMailItem(entryid);
 
-                    // Background scans treat the mail as read, do not force a rescan, and never
-                    // show a progress window.
-                    Scanner.ScanMail(item, true, false, true);
+                        // Background scans treat the mail as read, do not force a rescan, and never
+                        // show a progress window.
+                        Scanner.ScanMail(item, true, false, true);
+                    }
+                    catch (Exception e)
+                    {
+                        DebugLog("Background scan failed. error: " + e.ToString());
+                    }
 
-                    // The ID is removed only after the scan returns, so the same mail can be
-                    // queued again from then on.
-                    beingProcessed.Remove(entryid);
+                    // The ID is removed only after the scan returns or fails, so the same mail can
+                    // be queued again from then on.
+                    lock (beingProcessed)
+                        beingProcessed.Remove(entryid);
                 }
             }     
         }
@@ -249,6 +259,8 @@ namespace MelveTro
                     progressWindow.SetProgressSpeed(10, 8);
                 if (bAlreadyScannedForSpam==false)
                     _afterScanProgress = ScanProgressSteps.ALMOST_DONE;
+                else
+                    _afterScanProgress = ScanProgressSteps.HALF_DONE;
 
                 progressWindow.UpdateProgress((int)ScanProgressSteps.JUST_STARTED);
                 bScanInitiatedByUser = true;
@@ -286,9 +298,16 @@ namespace MelveTro
                     mailinfo.m_subject = subject;
                     mailinfo.m_From = String.Format("<{0}> {1}", friendlyName, email);
                     mailinfo.m_To = to;
-                    string headers = mailItem.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x007D001F");
                     // Without transport headers the mail is not spam-checked, and spamLevel stays
-                    // keNoSpam.
+                    // keNoSpam. A missing property raises a COMException.
+                    string headers = null;
+                    try
+                    {
+                        headers = mailItem.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x007D001F");
+                    }
+                    catch (COMException)
+                    {
+                    }
                     if(!String.IsNullOrEmpty(headers))
                     {
                         // The engine gets either the plain body or the HTML body, never both. The
@@ -375,7 +394,7 @@ namespace MelveTro
             if (spamLevel != Engine.ESpamLevel.keNoSpam && _engine._mapiSetting.m_dwSpamAction == Engine.ESpamAction.keActionMove)
             {
                 // With the Move action, only definite spam is moved. Possible spam just gets a
-                // subject prefix, and that prefix is not saved here.
+                // subject prefix, saved here where the store is writable.
                 if(spamLevel == Engine.ESpamLevel.keIsSpam)
                 {
                     if (!MoveToJunk(mailItem))
@@ -384,6 +403,8 @@ namespace MelveTro
                 else if(spamLevel == Engine.ESpamLevel.kePossibleSpam)
                 {
                     SetSpamSubject(mailItem, spamLevel);
+                    if (bStoreIsWritable)
+                        mailItem.Save();
                 }
             }
             if (dwCursor != IntPtr.Zero)
@@ -446,11 +467,19 @@ namespace MelveTro
 
                     case 5: //ATTACH_EMBEDDED_MSG:
                         // An embedded message is saved to a temporary .msg file and reopened as a
-                        // MailItem. The file is deleted once the item has been created from it.
+                        // MailItem. The file is deleted once the item has been created from it, or
+                        // has failed to open.
                         string name = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".msg");
                         attachment.SaveAsFile(name);
-                        Outlook.MailItem item = Globals.ThisAddIn.OutlookApp.CreateItemFromTemplate(name, Missing.Value);
-                        File.Delete(name);
+                        Outlook.MailItem item;
+                        try
+                        {
+                            item = Globals.ThisAddIn.OutlookApp.CreateItemFromTemplate(name, Missing.Value);
+                        }
+                        finally
+                        {
+                            File.Delete(name);
+                        }
                         if (ScanForInfections(item,  ref progressWindow))
                             bInfected = true;
                         break;
@@ -551,7 +580,16 @@ namespace MelveTro
 
         private static bool IsSigned(Outlook.MailItem mailItem)
         {
-            int TempVal = (int)mailItem.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x6E010003");
+            // Unsigned mail usually lacks the security flags, and a missing property raises a
+            // COMException.
+            int TempVal = 0;
+            try
+            {
+                TempVal = (int)mailItem.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x6E010003");
+            }
+            catch (COMException)
+            {
+            }
             if (TempVal != 0)
                 return true;
             return false;
