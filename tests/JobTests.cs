@@ -154,6 +154,24 @@ namespace Tests
             Assert.Contains("Carol Example", seen);
             Assert.Contains("Checked for infections ... CLEAN", seen);
             Assert.Empty(Application.OpenForms.OfType<ScanProgressForm>());
+
+            ScanProgress first = new ScanProgress();
+            ScanProgress second = new ScanProgress();
+            first.Show();
+            second.Show();
+            second.UpdateProgress(40);
+            Assert.True(AddIn.WaitFor(() => ProgressBars().Any(bar => bar.Value == 40)));
+            second.UpdateProgress(20);
+            Assert.True(AddIn.WaitFor(() => ProgressBars().Any(bar => bar.Value == 20)));
+            List<CustomProgressBar> bars = ProgressBars();
+            first.Hide();
+            second.Hide();
+            Assert.All(bars, bar => Assert.True(bar.IsDisposed));
+        }
+
+        static List<CustomProgressBar> ProgressBars()
+        {
+            return Application.OpenForms.OfType<ScanProgressForm>().SelectMany(form => form.Controls.OfType<CustomProgressBar>()).ToList();
         }
 
         [Fact]

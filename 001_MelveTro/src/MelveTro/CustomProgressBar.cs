@@ -21,10 +21,10 @@ namespace MelveTro
         //Currently displayed progress bar value
         int actualValue = 0;
         /// <summary>
-        /// The event is static, so every instance shares it, and each Set releases a single waiting
-        /// worker before the event resets itself.
+        /// Each instance has its own event, and each Set releases its waiting worker before the
+        /// event resets itself.
         /// </summary>
-        private static AutoResetEvent mre = new AutoResetEvent(false);
+        private AutoResetEvent mre = new AutoResetEvent(false);
         //Expected value of the progress bar
         int expectedValue = 0;
         CancellationTokenSource cts = new CancellationTokenSource();
@@ -44,14 +44,14 @@ namespace MelveTro
                 {
                     mre.WaitOne();
 
-                    // The loop only counts upward, so a target below the shown value gets no
-                    // animation steps.
-                    while (actualValue < expectedValue)
+                    // The loop counts upward, or downward for a target below the shown value.
+                    while (actualValue != expectedValue)
                     {
-                        actualValue += _progressStep;
+                        int step = actualValue < expectedValue ? _progressStep : -_progressStep;
+                        actualValue += step;
                         // Clamps the last step so the target is never overshot. For example, a
                         // step of 3 from 8 towards 10 gives 11, which becomes 10.
-                        if (actualValue > expectedValue) actualValue = expectedValue;
+                        if (step > 0 ? actualValue > expectedValue : actualValue < expectedValue) actualValue = expectedValue;
 
                         if (this.InvokeRequired)
                         {
@@ -67,8 +67,10 @@ namespace MelveTro
 
         protected override void Dispose(bool disposing)
         {
-            // The loop only sees the cancellation at its next check of the token.
+            // The worker is woken so that it sees the cancellation at its next check of the token.
             cts.Cancel();
+            mre.Set();
+            base.Dispose(disposing);
         }
 
         public void SetValue(int value)
@@ -138,6 +140,7 @@ namespace MelveTro
 
                     //Fill the inside of the progress bar
                     g.FillRectangle(brush, 2, 2, rec.Width, rec.Height);
+                    brush.Dispose();
 
                     //Draw this instance on the control
                     e.Graphics.DrawImage(img, 0, 0);
