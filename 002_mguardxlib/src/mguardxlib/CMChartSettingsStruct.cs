@@ -149,14 +149,9 @@ namespace mguardxlib
             [MarshalAs(UnmanagedType.U1)]bool FooterUseStandard, [MarshalAs(UnmanagedType.U1)]bool HeaderUseStandard, CMDatabaseChangeAction ActionDB)
 		{
 			m_iId = Id;
-            object[] a;
-            object[] b = new object[0];
-            // string.Format with an empty argument array returns the text with doubled braces
-            // collapsed, so "{{x}}" is stored as "{x}". A text holding a placeholder such as "{0}"
-            // throws FormatException, and a null text throws ArgumentNullException.
-            m_footer_text = string.Format(FooterText, b);
-            a = new object[0];
-            m_header_text = string.Format(HeaderText, a);
+            // The texts are stored unchanged, braces and null included.
+            m_footer_text = FooterText;
+            m_header_text = HeaderText;
             m_footer_show = FooterShow;
             m_header_show = HeaderShow;
             m_footer_useStandard = FooterUseStandard;
