@@ -24,7 +24,7 @@ namespace MelveTro
         /// Each instance has its own event, and each Set releases its waiting worker before the
         /// event resets itself.
         /// </summary>
-        private AutoResetEvent mre = new AutoResetEvent(false);
+        private AutoResetEvent valueChangedEvent = new AutoResetEvent(false);
         //Expected value of the progress bar
         int expectedValue = 0;
         CancellationTokenSource cts = new CancellationTokenSource();
@@ -42,7 +42,7 @@ namespace MelveTro
                 //Need to use a loop otherwise the thread will be released at the end of this lambda
                 while (!cts.Token.IsCancellationRequested)
                 {
-                    mre.WaitOne();
+                    valueChangedEvent.WaitOne();
 
                     // The loop counts upward, or downward for a target below the shown value.
                     while (actualValue != expectedValue)
@@ -69,7 +69,7 @@ namespace MelveTro
         {
             // The worker is woken so that it sees the cancellation at its next check of the token.
             cts.Cancel();
-            mre.Set();
+            valueChangedEvent.Set();
             base.Dispose(disposing);
         }
 
@@ -81,7 +81,7 @@ namespace MelveTro
                 // The target is stored before the signal so the woken worker compares against it.
                 this.expectedValue = value;
                 //Send signal to work thread to continue
-                mre.Set();
+                valueChangedEvent.Set();
             }
         }
         int _progressStep = DEFAULT_PROGRESS_STEP;

@@ -20,15 +20,15 @@ namespace MelveTro
 
 		#region Variables
 
-        Specifciation specification;
+        Specification specification;
 
 
 
         /// <summary>
         /// Field initializers run before the constructor body, so the pipe client exists before
-        /// LoadSettings and Specifciation use it.
+        /// LoadSettings and Specification use it.
         /// </summary>
-        CMGuardxClientComm pipeClient = new CMGuardxClientComm(MelveTro.Engine.ApplicationType, HostName);
+        CMGuardxClientComm pipeClient = new CMGuardxClientComm(ApplicationType, HostName);
         #endregion
 
 		#region Constructor
@@ -37,7 +37,7 @@ namespace MelveTro
             // Settings are fetched before the specification is read. A failed fetch is ignored
             // here; CheckPermissions fetches them again and reports the failure.
             LoadSettings();
-            specification = new Specifciation(ref pipeClient);
+            specification = new Specification(ref pipeClient);
             // Loads the interface texts once, so that GetString returns localized strings.
             guardxcslib.CLanguage.LoadLanguageFile();
 
@@ -206,7 +206,7 @@ namespace MelveTro
         /// The constructor and both getters call Initialize. If the first fetch fails, each later
         /// property read retries the pipe call until one succeeds.
         /// </summary>
-        public class Specifciation
+        public class Specification
         {
             string _productName;            // Product name
             string _contactHomepage;        // Vendor Webpage url
@@ -253,7 +253,7 @@ namespace MelveTro
             }
 
             bool _initialized = false;
-            public Specifciation(ref CMGuardxClientComm pipeCommands)
+            public Specification(ref CMGuardxClientComm pipeCommands)
             {
                 _clientCom = pipeCommands;
                 Initialize();
@@ -266,7 +266,7 @@ namespace MelveTro
                 _initialized = getSpecificationValue(this, ref _clientCom);
             }
 
-            public bool getSpecificationValue(Specifciation s, ref CMGuardxClientComm pipeCommands)
+            public bool getSpecificationValue(Specification s, ref CMGuardxClientComm pipeCommands)
             {
                 return (pipeCommands.GetSpecificationValueCommand(ref s._productName, ref s.ProductType, ref s.ProductSubType, ref s.ContactWebshop,
                                                                 ref s.ContactAdress, ref s.ContactPhone, ref s._contactHomepage, ref s.ContactOffice,

@@ -141,7 +141,7 @@ namespace MelveTro
         private static ScanQueue _mailScanQueue = new ScanQueue();
         private static Outlook.MAPIFolder _junkFolder = null;
 
-        public static Outlook.MAPIFolder JuncFolder
+        public static Outlook.MAPIFolder JunkFolder
         {
             get
             {
@@ -182,14 +182,14 @@ namespace MelveTro
                 return false;
 
             // True means this check is enabled and the mail has not yet been checked for
-            // infections. The name says the opposite of what the value means.
-            bool bAlreadyScannedForInfections = _engine._mapiSetting.m_bScanEmail && !IsAlreadyScanned(mailItem);
+            // infections.
+            bool bInfectionScanNeeded = _engine._mapiSetting.m_bScanEmail && !IsAlreadyScanned(mailItem);
             // The same rule applies for spam: true means a spam check is still needed.
-            bool bAlreadyScannedForSpam = _engine._mapiSetting.m_bSpamCheck && !IsAlreadySpamChecked(mailItem);
+            bool bSpamCheckNeeded = _engine._mapiSetting.m_bSpamCheck && !IsAlreadySpamChecked(mailItem);
 
-            if (!bForceScan && !bAlreadyScannedForInfections && !bAlreadyScannedForSpam)
+            if (!bForceScan && !bInfectionScanNeeded && !bSpamCheckNeeded)
             {
-                _engine.Log("ignore already scanned email", (mguardxlib.CMLogType)(mguardxlib.CMLogType.keInfo_Email | mguardxlib.CMLogType.keRuntime_Virus));
+                _engine.Log("ignore already scanned email", mguardxlib.CMLogType.keInfo_Email | mguardxlib.CMLogType.keRuntime_Virus);
                 return false;
             }
 
@@ -243,7 +243,7 @@ namespace MelveTro
                 to= mailItem.Recipients[1].Address;
             string friendlyName = mailItem.SenderName;
             string subject = mailItem.Subject;
-            _engine.Log("from: " + friendlyName, (mguardxlib.CMLogType)(mguardxlib.CMLogType.keInfo_Email | mguardxlib.CMLogType.keRuntime_Uninterrupt | mguardxlib.CMLogType.keAction_Info));
+            _engine.Log("from: " + friendlyName, mguardxlib.CMLogType.keInfo_Email | mguardxlib.CMLogType.keRuntime_Uninterrupt | mguardxlib.CMLogType.keAction_Info);
 
             bool bScanInitiatedByUser = false;
             bool bOutlookIsForeground = IsForegroundWindow();
@@ -255,9 +255,9 @@ namespace MelveTro
                 progressWindow = new ScanProgress();
                 progressWindow.Show();
                 progressWindow.SetTexts(_engine.GetProductName(), subject, friendlyName);
-                if (bAlreadyScannedForSpam==false || bAlreadyScannedForInfections==false)
+                if (bSpamCheckNeeded==false || bInfectionScanNeeded==false)
                     progressWindow.SetProgressSpeed(10, 8);
-                if (bAlreadyScannedForSpam==false)
+                if (bSpamCheckNeeded==false)
                     _afterScanProgress = ScanProgressSteps.ALMOST_DONE;
                 else
                     _afterScanProgress = ScanProgressSteps.HALF_DONE;
@@ -270,7 +270,7 @@ namespace MelveTro
             // bInfected stays false and the window shows CLEAN.
             if(_engine._mapiSetting.m_bScanEmail)
             {
-                if (bAlreadyScannedForInfections)
+                if (bInfectionScanNeeded)
                     bInfected = ScanForInfections(mailItem, ref progressWindow);
 
                 if (bScanInitiatedByUser)
@@ -291,7 +291,7 @@ namespace MelveTro
                 if(bScanInitiatedByUser)
                     progressWindow.UpdateProgress((int)_beforeScanProgress + 90, "Scanning for spam content ...", Color.Black , true);
 
-                if(bAlreadyScannedForSpam)
+                if(bSpamCheckNeeded)
                 {
                     Engine.MailInfo mailinfo = new Engine.MailInfo();
                     mailinfo.dwMsgID = 0;
@@ -398,7 +398,7 @@ namespace MelveTro
                 if(spamLevel == Engine.ESpamLevel.keIsSpam)
                 {
                     if (!MoveToJunk(mailItem))
-                        _engine.Log("Could not move email to junk folder", (mguardxlib.CMLogType)(mguardxlib.CMLogType.keRuntime_Ext_If | mguardxlib.CMLogType.keRuntime_Crit));
+                        _engine.Log("Could not move email to junk folder", mguardxlib.CMLogType.keRuntime_Ext_If | mguardxlib.CMLogType.keRuntime_Crit);
                 }
                 else if(spamLevel == Engine.ESpamLevel.kePossibleSpam)
                 {
@@ -419,7 +419,7 @@ namespace MelveTro
                         + " postScan=" + (time_total_after_spam-time_total_before_spam) + "ms)"
                         + " AttachmentCount=" + mailItem.Attachments.Count.ToString()
                         + ""
-                        , (mguardxlib.CMLogType)(mguardxlib.CMLogType.keInfo_Email | mguardxlib.CMLogType.keRuntime_Virus));
+                        , mguardxlib.CMLogType.keInfo_Email | mguardxlib.CMLogType.keRuntime_Virus);
 
             if (bScanInitiatedByUser)
             {
@@ -460,7 +460,7 @@ namespace MelveTro
                     case 1: //ATTACH_BY_VALUE:
                         if (_engine.IsInfected(attachment.FileName, mailItem.SenderEmailAddress, mailItem.Subject, attachment.PropertyAccessor.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x37010102")))
                         {
-                            _engine.Log("Infection found in attachment (name: " + attachment.DisplayName + ")", (mguardxlib.CMLogType)(mguardxlib.CMLogType.keRuntime_Ext_If | mguardxlib.CMLogType.keRuntime_Crit));
+                            _engine.Log("Infection found in attachment (name: " + attachment.DisplayName + ")", mguardxlib.CMLogType.keRuntime_Ext_If | mguardxlib.CMLogType.keRuntime_Crit);
                             bInfected = true;
                         }
                         break;
@@ -692,8 +692,8 @@ namespace MelveTro
             try
             {
                 // Any exception from Move is caught and reported as false, including an unset
-                // JuncFolder.
-                mailItem.Move(Scanner.JuncFolder);
+                // JunkFolder.
+                mailItem.Move(Scanner.JunkFolder);
             }
             catch (Exception e)
             {
@@ -704,7 +704,7 @@ namespace MelveTro
         }
         private static void DebugLog(string message)
         {
-            _engine.Log(message, (mguardxlib.CMLogType)(mguardxlib.CMLogType.keInfo_Email | mguardxlib.CMLogType.keRuntime_Uninterrupt | mguardxlib.CMLogType.keAction_Info));
+            _engine.Log(message, mguardxlib.CMLogType.keInfo_Email | mguardxlib.CMLogType.keRuntime_Uninterrupt | mguardxlib.CMLogType.keAction_Info);
         }
     }
 }

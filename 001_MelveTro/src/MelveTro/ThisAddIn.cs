@@ -21,7 +21,7 @@ namespace MelveTro
 
         private void ThisAddIn_Startup(object sender, System.EventArgs e)
         {
-            Scanner.JuncFolder = Application.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderJunk);
+            Scanner.JunkFolder = Application.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderJunk);
 
             Application.NewMailEx += new Outlook.ApplicationEvents_11_NewMailExEventHandler(Application_NewMailEx);
             Application.ItemSend += new Outlook.ApplicationEvents_11_ItemSendEventHandler(Application_ItemSend);
