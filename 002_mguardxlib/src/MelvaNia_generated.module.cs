@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 internal partial class Module1
 {
 [return: MarshalAs(UnmanagedType.U1)]
-internal static unsafe bool FileRefArrayInit(ho* a, uint nStartCount, uint nGrowCount)
+internal static unsafe bool FileRefArrayInit(FileRefArray* a, uint nStartCount, uint nGrowCount)
 {
     uint index;
     // Layout used here: offset 0 is the grow step, 4 the capacity, 8 the count and 12 the element
@@ -18,7 +18,7 @@ internal static unsafe bool FileRefArrayInit(ho* a, uint nStartCount, uint nGrow
             do
             {
                 // Each element is 8 bytes, so element i sits at buffer + i * 8.
-                dku((int)(index * 8u) + *(int*)((byte*)a + 12));
+                DestroyFileRef((int)(index * 8u) + *(int*)((byte*)a + 12));
                 index = index + 1;
             }
             while (index < (uint)(*(int*)((byte*)a + 8)));
@@ -58,7 +58,7 @@ internal static unsafe bool FileRefArrayInit(ho* a, uint nStartCount, uint nGrow
     }
     return true;
 }
-internal static unsafe uint FileRefArrayAdd(ho* a, guardxlib.commands.guardxservice.CGetFilesytemCommand.FileRef* NewElement)
+internal static unsafe uint FileRefArrayAdd(FileRefArray* a, guardxlib.commands.guardxservice.CGetFilesytemCommand.FileRef* NewElement)
 {
     // When count has reached capacity the array grows by its stored grow step. The result of the
     // grow is not checked here.
@@ -68,7 +68,7 @@ internal static unsafe uint FileRefArrayAdd(ho* a, guardxlib.commands.guardxserv
     }
     // The element is copied into slot [count] before count is raised, so the returned value is the
     // index of the new element: with 3 elements the new one gets index 3 and count becomes 4.
-    dpr(*(int*)((byte*)a + 8) * 8 + *(int*)((byte*)a + 12), NewElement);
+    ConstructFileRef(*(int*)((byte*)a + 8) * 8 + *(int*)((byte*)a + 12), NewElement);
     var count = (uint)(*(int*)((byte*)a + 8));
     var index = count;
     *(int*)((byte*)a + 8) = (int)count + 1;
@@ -111,21 +111,21 @@ internal static unsafe bool ParseUInt64(sbyte* a, ulong* dest)
     return false;
 }
 [return: MarshalAs(UnmanagedType.U1)]
-internal static unsafe bool GetStringParameter(guardxlib.CParameterStore* a, sbyte* pName, av* dest, sbyte* Default)
+internal static unsafe bool GetStringParameter(guardxlib.CParameterStore* a, sbyte* pName, NativeString* dest, sbyte* Default)
 {
-    var result = dbp(a, pName);
+    var result = FindParameter(a, pName);
     if (result == null)
     {
-        dam(dest, Default);
+        AssignString(dest, Default);
         return false;
     }
-    dam(dest, result);
+    AssignString(dest, result);
     return true;
 }
 [return: MarshalAs(UnmanagedType.U1)]
 internal static unsafe bool GetInt32Parameter(guardxlib.CParameterStore* a, sbyte* pName, int* dest, int Default)
 {
-    var result = dbp(a, pName);
+    var result = FindParameter(a, pName);
     if (result == null)
     {
         *dest = Default;
@@ -138,7 +138,7 @@ internal static unsafe void DeleteLicenseRef(guardxlib.commands.guardxservice.Li
     var license = (guardxlib.commands.guardxservice.LicenseRef*)*(int*)pa;
     if (license != null)
     {
-        den(license);
+        DestroyLicenseRef(license);
         delete((void*)license);
     }
 }
@@ -164,7 +164,7 @@ internal static unsafe bool GrowUInt32Array(ch* a, uint nGrow)
     return true;
 }
 [return: MarshalAs(UnmanagedType.U1)]
-internal static unsafe bool GrowActionArray(cs* a, uint nGrow)
+internal static unsafe bool GrowActionArray(VirusListActionArray* a, uint nGrow)
 {
     if (nGrow == 0u)
     {
@@ -182,7 +182,7 @@ internal static unsafe bool GrowActionArray(cs* a, uint nGrow)
     return true;
 }
 [return: MarshalAs(UnmanagedType.U1)]
-internal static unsafe bool GrowKnownVirusArray(hm* a, uint nGrow)
+internal static unsafe bool GrowKnownVirusArray(KnownVirusArray* a, uint nGrow)
 {
     if (nGrow == 0u)
     {
@@ -199,7 +199,7 @@ internal static unsafe bool GrowKnownVirusArray(hm* a, uint nGrow)
     return true;
 }
 [return: MarshalAs(UnmanagedType.U1)]
-internal static unsafe bool GrowFileRefArray(ho* a, uint nGrow)
+internal static unsafe bool GrowFileRefArray(FileRefArray* a, uint nGrow)
 {
     if (nGrow == 0u)
     {
@@ -290,7 +290,7 @@ internal static unsafe bool ParseInt32(sbyte* a, int* dest)
     }
     return false;
 }
-internal static unsafe NODE* GetListNodeAt(az* a, uint nIndex)
+internal static unsafe NODE* GetListNodeAt(StringList* a, uint nIndex)
 {
     // An index outside 0..count-1 returns null. Otherwise the walk starts at the head pointer at
     // offset 4 and follows the next pointer at node offset 0 nIndex times, so cost grows linearly
@@ -312,7 +312,7 @@ internal static unsafe NODE* GetListNodeAt(az* a, uint nIndex)
     }
     return node;
 }
-internal static unsafe uint ReadFromFile(az* a, sbyte* lpszFile)
+internal static unsafe uint ReadFromFile(StringList* a, sbyte* lpszFile)
 {
     var dwAvailable = 0;
     // The file is opened read-only with shared read and write, and only if it already exists. If
@@ -320,14 +320,14 @@ internal static unsafe uint ReadFromFile(az* a, sbyte* lpszFile)
     var hFile = CreateFileA(lpszFile, 0x80000000u, 3u, null, 3u, 0u, null);
     if (hFile != (void*)-1)
     {
-        dwAvailable = (int)dqi(a, hFile);
+        dwAvailable = (int)ReadFromHandle(a, hFile);
         CloseHandle(hFile);
     }
     return (uint)dwAvailable;
 }
 internal static unsafe guardxlib.commands.CStringListParam* InitStringListParam(guardxlib.commands.CStringListParam* a, sbyte* NamePrefix, [MarshalAs(UnmanagedType.U1)] bool bIsContainer)
 {
-    dam((av*)((byte*)a + 28), NamePrefix);
+    AssignString((NativeString*)((byte*)a + 28), NamePrefix);
     *(bool*)((byte*)a + 25) = bIsContainer;
     *(sbyte*)((byte*)a + 24) = 0;
     *(sbyte*)((byte*)a + 4) = 1;
@@ -347,7 +347,7 @@ internal static unsafe void RemoveAll(bj* a)
 }
 internal static unsafe void RemoveAll(bk* a)
 {
-    epb((db*)a, 0u, (uint)(*(int*)a));
+    LicenseInfoArrayInit((LicenseInfoArray*)a, 0u, (uint)(*(int*)a));
 }
 internal static unsafe void RemoveAll(bl* a)
 {
@@ -360,9 +360,9 @@ internal static unsafe void RemoveAll(bn* a)
 internal static unsafe void InitUploadVirusCommand(guardxlib.commands.ismx.admin.CUploadVirusCommand* a)
 {
     var messages = (guardxlib.commands.ismx.admin.CUploadVirusCommand*)((byte*)a + 52);
-    evy((guardxlib.commands.CReturnMessages*)messages, guardxlib.commands.StdReturnValue.ST_NOT_IMPLEMENTED, guardxlib.i18n.StringId.FEATURE_NOT_AVAILABLE_ON_CLIENT);
-    evy((guardxlib.commands.CReturnMessages*)messages, guardxlib.commands.StdReturnValue.ST_OPENINVALID_HEURISTIC_PACKAGE_SIGNATURE, guardxlib.i18n.StringId.INVALID_HEURISTIC_PACKAGE_SIGNATURE);
-    ewd((guardxlib.commands.internal_.CMelvaniaPipeCommand*)a, (guardxlib.commands.CBinaryParam*)((byte*)a + 448));
+    AddReturnMessage((guardxlib.commands.CReturnMessages*)messages, guardxlib.commands.StdReturnValue.ST_NOT_IMPLEMENTED, guardxlib.i18n.StringId.FEATURE_NOT_AVAILABLE_ON_CLIENT);
+    AddReturnMessage((guardxlib.commands.CReturnMessages*)messages, guardxlib.commands.StdReturnValue.ST_OPENINVALID_HEURISTIC_PACKAGE_SIGNATURE, guardxlib.i18n.StringId.INVALID_HEURISTIC_PACKAGE_SIGNATURE);
+    AddBinaryParam((guardxlib.commands.internal_.CMelvaniaPipeCommand*)a, (guardxlib.commands.CBinaryParam*)((byte*)a + 448));
 }
 internal static unsafe void RemoveAll(br* a)
 {
@@ -370,19 +370,19 @@ internal static unsafe void RemoveAll(br* a)
 }
 internal static unsafe void RemoveAll(bv* a)
 {
-    epm((di*)a, 0u, (uint)(*(int*)a));
+    FileShareArrayInit((FileShareArray*)a, 0u, (uint)(*(int*)a));
 }
 internal static unsafe void RemoveAll(bw* a)
 {
-    epu((dj*)a, 0u, (uint)(*(int*)a));
+    ChartOptionsArrayInit((ChartOptionsArray*)a, 0u, (uint)(*(int*)a));
 }
 internal static unsafe void RemoveAll(cb* a)
 {
-    epx((dk*)a, 0u, (uint)(*(int*)a));
+    SingleChartDataArrayInit((SingleChartDataArray*)a, 0u, (uint)(*(int*)a));
 }
 internal static unsafe void CloseTcpPipe(guardxlib.commands.comm.CMelvaniaTcpPipeComm* a)
 {
-    eyh((guardxlib.commands.comm.CMelvaniaPipeCommT*)a);
+    ClosePipe((guardxlib.commands.comm.CMelvaniaPipeCommT*)a);
 }
 internal static unsafe void SendCommand(ismx.comm.CIsmxComm* a, guardxlib.commands.internal_.CMelvaniaPipeCommand* pCmd, [MarshalAs(UnmanagedType.U1)] bool fAsync, [MarshalAs(UnmanagedType.U1)] bool fForceConnection, guardxlib.comm.CConnectionFailureHandler* h)
 {
@@ -396,7 +396,7 @@ internal static unsafe void SendCommand(ismx.comm.CIsmxComm* a, guardxlib.comman
     }
     else
     {
-        dqm((guardxlib.commands.comm.CMelvaniaPipeCommT*)a, pCmd, *(int*)((byte*)a + 804), fAsync, fForceConnection, h);
+        SendPipeCommand((guardxlib.commands.comm.CMelvaniaPipeCommT*)a, pCmd, *(int*)((byte*)a + 804), fAsync, fForceConnection, h);
         NotifyCommandState((ismx.comm.CIsmxComm*)((byte*)a - 200), pCmd);
     }
 }
@@ -408,7 +408,7 @@ internal static unsafe void SendCommand(ismx.comm.CIsmxComm* a, guardxlib.comman
     }
     else
     {
-        dqm((guardxlib.commands.comm.CMelvaniaPipeCommT*)a, cmd, *(int*)((byte*)a + 804), fForceConnection, h);
+        SendPipeCommand((guardxlib.commands.comm.CMelvaniaPipeCommT*)a, cmd, *(int*)((byte*)a + 804), fForceConnection, h);
         NotifyCommandState((ismx.comm.CIsmxComm*)((byte*)a - 200), cmd);
     }
 }
@@ -442,9 +442,9 @@ internal static unsafe void NotifyCommandState(ismx.comm.CIsmxComm* a, guardxlib
 internal static unsafe void CloseIsmxComm(ismx.comm.CIsmxComm* a)
 {
     *(sbyte*)((byte*)a + 1012) = 1;
-    eyh((guardxlib.commands.comm.CMelvaniaPipeCommT*)a);
+    ClosePipe((guardxlib.commands.comm.CMelvaniaPipeCommT*)a);
 }
-internal static unsafe void CopyMostFrequentViruses(ref System.Collections.Generic.List<string> mostFrequentViruses, az* pmostFrequentViruses)
+internal static unsafe void CopyMostFrequentViruses(ref System.Collections.Generic.List<string> mostFrequentViruses, StringList* pmostFrequentViruses)
 {
     // The list is always replaced with a new one, so a null source leaves the caller with an empty
     // list, never null.
@@ -457,7 +457,7 @@ internal static unsafe void CopyMostFrequentViruses(ref System.Collections.Gener
             do
             {
                 // Node text begins 8 bytes into each node, after the link fields.
-                mostFrequentViruses.Add(czu((sbyte*)((byte*)pnode + 8)));
+                mostFrequentViruses.Add(ToManagedString((sbyte*)((byte*)pnode + 8)));
                 pnode = (NODE*)*(int*)pnode;
             }
             while (pnode != null);
@@ -475,7 +475,7 @@ internal static unsafe guardxlib.commands.ismx.admin.CChangedEvent* CloneChanged
     {
         if (buffer != null)
         {
-            copy = dzx(buffer, a, fGenerateNewId);
+            copy = CopyChangedEvent(buffer, a, fGenerateNewId);
         }
         else
         {
@@ -501,7 +501,7 @@ internal static unsafe guardxlib.commands.ismx.admin.CClientUnreachableEvent* Cl
     {
         if (buffer != null)
         {
-            copy = eah(buffer, a, fGenerateNewId);
+            copy = CopyClientUnreachableEvent(buffer, a, fGenerateNewId);
         }
         else
         {
@@ -531,7 +531,7 @@ internal static unsafe guardxlib.commands.ismx.admin.CIsOnlineEvent* CloneIsOnli
     {
         if (buffer != null)
         {
-            copy = ear(buffer, a, fGenerateNewId);
+            copy = CopyIsOnlineEvent(buffer, a, fGenerateNewId);
         }
         else
         {
@@ -551,24 +551,24 @@ internal static unsafe guardxlib.commands.ismx.admin.CIsOnlineEvent* CloneIsOnli
 internal static unsafe guardxlib.commands.StdReturnValue ExecuteIsOnlineEvent(CIsOnlineEvent* a, guardxlib.CMelvaniaSessionContext* context)
 {
     guardxlib.commands.StdReturnValue result;
-    az* buffer;
-    az* source;
-    az* hosts;
+    StringList* buffer;
+    StringList* source;
+    StringList* hosts;
     result = (guardxlib.commands.StdReturnValue)(*(int*)((byte*)a + 24));
     // The host list is copied into a new 12-byte list so the window receives data that does not
     // depend on this event staying alive. The copy's pointer goes into lParam and may be null if
     // the allocation failed.
-    buffer = (az*)@new(12u);
+    buffer = (StringList*)@new(12u);
     bool constructed = false;
     try
     {
         if (buffer != null)
         {
-            source = (az*)*(int*)((byte*)a + 440);
+            source = (StringList*)*(int*)((byte*)a + 440);
             *(int*)buffer = 0;
             *(int*)((byte*)buffer + 4) = 0;
             *(int*)((byte*)buffer + 8) = 0;
-            dan(buffer, source);
+            CopyStringList(buffer, source);
             hosts = buffer;
         }
         else
@@ -602,7 +602,7 @@ internal static unsafe guardxlib.commands.ismx.admin.CIsGuardedEvent* CloneIsGua
     {
         if (buffer != null)
         {
-            copy = eba(buffer, a, fGenerateNewId);
+            copy = CopyIsGuardedEvent(buffer, a, fGenerateNewId);
         }
         else
         {
@@ -622,21 +622,21 @@ internal static unsafe guardxlib.commands.ismx.admin.CIsGuardedEvent* CloneIsGua
 internal static unsafe guardxlib.commands.StdReturnValue ExecuteIsGuardedEvent(CIsGuardedEvent* a, guardxlib.CMelvaniaSessionContext* context)
 {
     guardxlib.commands.StdReturnValue result;
-    az* buffer;
-    az* source;
-    az* hosts;
+    StringList* buffer;
+    StringList* source;
+    StringList* hosts;
     result = (guardxlib.commands.StdReturnValue)(*(int*)((byte*)a + 24));
-    buffer = (az*)@new(12u);
+    buffer = (StringList*)@new(12u);
     bool constructed = false;
     try
     {
         if (buffer != null)
         {
-            source = (az*)*(int*)((byte*)a + 440);
+            source = (StringList*)*(int*)((byte*)a + 440);
             *(int*)buffer = 0;
             *(int*)((byte*)buffer + 4) = 0;
             *(int*)((byte*)buffer + 8) = 0;
-            dan(buffer, source);
+            CopyStringList(buffer, source);
             hosts = buffer;
         }
         else
@@ -803,7 +803,7 @@ internal static unsafe guardxlib.commands.ismx.admin.CRolloutEvent* CloneRollout
     {
         if (buffer != null)
         {
-            copy = ebv(buffer, a, fGenerateNewId);
+            copy = CopyRolloutEvent(buffer, a, fGenerateNewId);
         }
         else
         {
@@ -841,7 +841,7 @@ internal static unsafe guardxlib.commands.ismx.admin.CCommandResultEvent* CloneC
     {
         if (buffer != null)
         {
-            copy = ect(buffer, a, fGenerateNewId);
+            copy = CopyCommandResultEvent(buffer, a, fGenerateNewId);
         }
         else
         {
@@ -860,7 +860,7 @@ internal static unsafe guardxlib.commands.ismx.admin.CCommandResultEvent* CloneC
 }
 internal static unsafe void RemoveAll(hw* a)
 {
-    eqf((ia*)a, 0u, (uint)(*(int*)a));
+    ResultPairArrayInit((ResultPairArray*)a, 0u, (uint)(*(int*)a));
 }
 internal static unsafe void DestroyCommandResultEvent(CCommandResultEvent* a)
 {
@@ -868,31 +868,31 @@ internal static unsafe void DestroyCommandResultEvent(CCommandResultEvent* a)
 }
 internal static unsafe void ProcessCheckClientPasswordResult(guardxlib.commands.ismx.admin.CCheckClientPasswordCommand* a, MelvaniaPipe* @in, MelvaniaPipe* @out, guardxlib.CMelvaniaSessionContext* context)
 {
-    evb((guardxlib.commands.internal_.CMelvaniaPipeCommand*)a, @in, @out, context);
+    ProcessPipeCommandResult((guardxlib.commands.internal_.CMelvaniaPipeCommand*)a, @in, @out, context);
     var status = *(int*)((byte*)a + 24);
     // Only statuses 100 and 200 count as accepted; all others store false in the setting.
     var accepted = (byte)(status == 100 || status == 200 ? 1 : 0);
-    ewm((guardxlib.CSettingsStore*)context, cym, accepted != 0);
+    SetBoolSetting((guardxlib.CSettingsStore*)context, cym, accepted != 0);
 }
 [return: MarshalAs(UnmanagedType.U1)]
 internal static unsafe bool LicenseStatusCommandWrite(guardxlib.commands.ismx.admin.CGetLicenseStatusCommand* a, MelvaniaPipe* @out)
 {
-    return ewe((guardxlib.commands.internal_.CMelvaniaPipeCommand*)a, @out);
+    return PipeCommandWrite((guardxlib.commands.internal_.CMelvaniaPipeCommand*)a, @out);
 }
 [return: MarshalAs(UnmanagedType.U1)]
 internal static unsafe bool LicenseStatusCommandRead(guardxlib.commands.ismx.admin.CGetLicenseStatusCommand* a, MelvaniaPipe* @in)
 {
-    return ewf((guardxlib.commands.internal_.CMelvaniaPipeCommand*)a, @in);
+    return PipeCommandRead((guardxlib.commands.internal_.CMelvaniaPipeCommand*)a, @in);
 }
 [return: MarshalAs(UnmanagedType.U1)]
 internal static unsafe bool LicenseStatusCommandReadResult(guardxlib.commands.ismx.admin.CGetLicenseStatusCommand* a, MelvaniaPipe* @in)
 {
-    return ewg((guardxlib.commands.internal_.CMelvaniaPipeCommand*)a, @in);
+    return PipeCommandReadResult((guardxlib.commands.internal_.CMelvaniaPipeCommand*)a, @in);
 }
 [return: MarshalAs(UnmanagedType.U1)]
 internal static unsafe bool LicenseStatusCommandReadEvent(guardxlib.commands.ismx.admin.CGetLicenseStatusCommand* a, MelvaniaPipe* @in)
 {
-    return ewh((guardxlib.commands.internal_.CMelvaniaPipeCommand*)a, @in);
+    return PipeCommandReadEvent((guardxlib.commands.internal_.CMelvaniaPipeCommand*)a, @in);
 }
 internal static unsafe void RemoveAll(hy* a)
 {
@@ -904,15 +904,15 @@ internal static unsafe void RemoveAll(hz* a)
 }
 internal static unsafe void RemoveAll(hf* a)
 {
-    eqj((ie*)a, 0u, (uint)(*(int*)a));
+    TaskSpecArrayInit((TaskSpecArray*)a, 0u, (uint)(*(int*)a));
 }
 internal static unsafe void ProcessLoginResult(guardxlib.commands.ismx.admin.CLoginCommand* a, MelvaniaPipe* @in, MelvaniaPipe* @out, guardxlib.CMelvaniaSessionContext* context)
 {
-    evb((guardxlib.commands.internal_.CMelvaniaPipeCommand*)a, @in, @out, context);
+    ProcessPipeCommandResult((guardxlib.commands.internal_.CMelvaniaPipeCommand*)a, @in, @out, context);
     var status = *(int*)((byte*)a + 24);
     // Login also accepts status 440, unlike the client password check.
     var accepted = (byte)(status == 100 || status == 200 || status == 440 ? 1 : 0);
-    ewm((guardxlib.CSettingsStore*)context, cym, accepted != 0);
+    SetBoolSetting((guardxlib.CSettingsStore*)context, cym, accepted != 0);
 }
 internal static unsafe void RemoveAll(ba* a)
 {
@@ -926,15 +926,15 @@ internal static unsafe void RemoveAllEntries(guardxlib.commands.cw* a)
 }
 internal static unsafe void RemoveAllEntries(guardxlib.commands.cx* a)
 {
-    bp* entries;
-    entries = (bp*)((byte*)a + 8);
-    dav(entries, 0u, (uint)(*(int*)entries));
+    Int32Array* entries;
+    entries = (Int32Array*)((byte*)a + 8);
+    Int32ArrayInit(entries, 0u, (uint)(*(int*)entries));
 }
 internal static unsafe void RemoveAllEntries(guardxlib.commands.cy* a)
 {
-    dx* entries;
-    entries = (dx*)((byte*)a + 8);
-    eoq(entries, 0u, (uint)(*(int*)entries));
+    BoolArray* entries;
+    entries = (BoolArray*)((byte*)a + 8);
+    BoolArrayInit(entries, 0u, (uint)(*(int*)entries));
 }
 internal static unsafe void RemoveAllEntries(guardxlib.commands.cz* a)
 {
@@ -944,16 +944,16 @@ internal static unsafe void RemoveAllEntries(guardxlib.commands.cz* a)
 }
 internal static unsafe void RemoveAllEntries(guardxlib.commands.da* a)
 {
-    dz* entries;
-    entries = (dz*)((byte*)a + 8);
-    eox(entries, 0u, (uint)(*(int*)entries));
+    UInt32Array* entries;
+    entries = (UInt32Array*)((byte*)a + 8);
+    UInt32ArrayInit(entries, 0u, (uint)(*(int*)entries));
 }
-internal static unsafe void RemoveAll(dg* a)
+internal static unsafe void RemoveAll(VirusRefArray* a)
 {
-    epi(a, 0u, (uint)(*(int*)a));
+    VirusRefArrayInit(a, 0u, (uint)(*(int*)a));
 }
 [return: MarshalAs(UnmanagedType.U1)]
-internal static unsafe bool ReadUInt32SettingValue(guardxlib.commands.bs* a, guardxlib.CParameterStore* @params)
+internal static unsafe bool ReadUInt32SettingValue(guardxlib.commands.UInt32SettingValue* a, guardxlib.CParameterStore* @params)
 {
     bool found;
     sbyte* text;
@@ -965,7 +965,7 @@ internal static unsafe bool ReadUInt32SettingValue(guardxlib.commands.bs* a, gua
     defaultValue = (uint)(*(int*)((byte*)a + 20));
     value = (uint*)*(int*)((byte*)a + 12);
     name = (sbyte*)*(int*)((byte*)a + 8);
-    text = dbp(@params, name);
+    text = FindParameter(@params, name);
     if (text == null)
     {
         *value = defaultValue;
@@ -977,7 +977,7 @@ internal static unsafe bool ReadUInt32SettingValue(guardxlib.commands.bs* a, gua
     }
     return found;
 }
-internal static unsafe guardxlib.commands.bt* InitInt16SettingValue(guardxlib.commands.bt* a, sbyte* pName, ushort defaultValue)
+internal static unsafe guardxlib.commands.Int16SettingValue* InitInt16SettingValue(guardxlib.commands.Int16SettingValue* a, sbyte* pName, ushort defaultValue)
 {
     *(int*)((byte*)a + 8) = (int)pName;
     *(ushort*)((byte*)a + 18) = defaultValue;
@@ -985,7 +985,7 @@ internal static unsafe guardxlib.commands.bt* InitInt16SettingValue(guardxlib.co
     return a;
 }
 [return: MarshalAs(UnmanagedType.U1)]
-internal static unsafe bool ReadInt16SettingValue(guardxlib.commands.bt* a, guardxlib.CParameterStore* @params)
+internal static unsafe bool ReadInt16SettingValue(guardxlib.commands.Int16SettingValue* a, guardxlib.CParameterStore* @params)
 {
     bool found;
     sbyte* text;
@@ -995,7 +995,7 @@ internal static unsafe bool ReadInt16SettingValue(guardxlib.commands.bt* a, guar
     defaultValue = *(ushort*)((byte*)a + 18);
     value = (ushort*)*(int*)((byte*)a + 12);
     name = (sbyte*)*(int*)((byte*)a + 8);
-    text = dbp(@params, name);
+    text = FindParameter(@params, name);
     if (text == null)
     {
         *value = defaultValue;
@@ -1003,12 +1003,12 @@ internal static unsafe bool ReadInt16SettingValue(guardxlib.commands.bt* a, guar
     }
     else
     {
-        found = erv(text, value);
+        found = ParseUInt16(text, value);
     }
     return found;
 }
 [return: MarshalAs(UnmanagedType.U1)]
-internal static unsafe bool ReadInt64SettingValue(guardxlib.commands.bu* a, guardxlib.CParameterStore* @params)
+internal static unsafe bool ReadInt64SettingValue(guardxlib.commands.Int64SettingValue* a, guardxlib.CParameterStore* @params)
 {
     bool found;
     sbyte* text;
@@ -1018,7 +1018,7 @@ internal static unsafe bool ReadInt64SettingValue(guardxlib.commands.bu* a, guar
     defaultValue = *(long*)((byte*)a + 24);
     value = (long*)*(int*)((byte*)a + 12);
     name = (sbyte*)*(int*)((byte*)a + 8);
-    text = dbp(@params, name);
+    text = FindParameter(@params, name);
     if (text == null)
     {
         *value = defaultValue;
@@ -1026,7 +1026,7 @@ internal static unsafe bool ReadInt64SettingValue(guardxlib.commands.bu* a, guar
     }
     else
     {
-        found = erw(text, value);
+        found = ParseInt64(text, value);
     }
     return found;
 }

@@ -11,7 +11,7 @@ internal partial class Module1
     /// target pointer at 12 and the default at 20. When the name is absent, the default is stored
     /// and false is returned.
     /// </summary>
-    internal static unsafe bool elv(bx* parameter, CParameterStore* @params)
+    internal static unsafe bool ReadChartTypeSettingValue(ChartTypeSettingValue* parameter, CParameterStore* @params)
     {
         bool result;
         sbyte* value;
@@ -20,7 +20,7 @@ internal partial class Module1
         ChartType chartType = (ChartType)(*(int*)((nint)parameter + 20));
         target = (ChartType*)(*(int*)((nint)parameter + 12));
         sbyte* name = (sbyte*)(*(int*)((nint)parameter + 8));
-        value = dbp(@params, name);
+        value = FindParameter(@params, name);
         if (value == null)
         {
             *(int*)target = (int)chartType;
@@ -35,9 +35,9 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The same lookup as elv, for a ChartTarget setting.
+    /// The same lookup as ReadChartTypeSettingValue, for a ChartTarget setting.
     /// </summary>
-    internal static unsafe bool elz(bz* parameter, CParameterStore* @params)
+    internal static unsafe bool ReadChartTargetSettingValue(ChartTargetSettingValue* parameter, CParameterStore* @params)
     {
         bool result;
         sbyte* value;
@@ -46,7 +46,7 @@ internal partial class Module1
         ChartTarget chartTarget = (ChartTarget)(*(int*)((nint)parameter + 20));
         target = (ChartTarget*)(*(int*)((nint)parameter + 12));
         sbyte* name = (sbyte*)(*(int*)((nint)parameter + 8));
-        value = dbp(@params, name);
+        value = FindParameter(@params, name);
         if (value == null)
         {
             *(int*)target = (int)chartTarget;
@@ -60,9 +60,9 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The same lookup as elv, for a ChartOrder setting.
+    /// The same lookup as ReadChartTypeSettingValue, for a ChartOrder setting.
     /// </summary>
-    internal static unsafe bool emd(ca* parameter, CParameterStore* @params)
+    internal static unsafe bool ReadChartOrderSettingValue(ChartOrderSettingValue* parameter, CParameterStore* @params)
     {
         bool result;
         sbyte* value;
@@ -71,7 +71,7 @@ internal partial class Module1
         ChartOrder chartOrdering = (ChartOrder)(*(int*)((nint)parameter + 20));
         target = (ChartOrder*)(*(int*)((nint)parameter + 12));
         sbyte* name = (sbyte*)(*(int*)((nint)parameter + 8));
-        value = dbp(@params, name);
+        value = FindParameter(@params, name);
         if (value == null)
         {
             *(int*)target = (int)chartOrdering;
@@ -84,23 +84,23 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe void emf(eb* list)
+    internal static unsafe void RemoveAll(eb* list)
     {
         // Re-initialises the list with no starting slots and keeps its current grow step from
         // offset 0. Any existing array is released.
-        epz(list, 0, (uint)(*(int*)list));
+        ActionArrayInit(list, 0, (uint)(*(int*)list));
     }
 
-    internal static unsafe void emg(ec* list)
+    internal static unsafe void RemoveAll(ec* list)
     {
-        // Empties the list and keeps its grow step, as emf does.
+        // Empties the list and keeps its grow step, as RemoveAll(eb*) does.
         eqb(list, 0, (uint)(*(int*)list));
     }
 
     /// <summary>
-    /// The same lookup as elv, for a change event type setting.
+    /// The same lookup as ReadChartTypeSettingValue, for a change event type setting.
     /// </summary>
-    internal static unsafe bool emk(hv* parameter, CParameterStore* @params)
+    internal static unsafe bool ReadChangedEventTypeSettingValue(ChangedEventTypeSettingValue* parameter, CParameterStore* @params)
     {
         bool result;
         sbyte* value;
@@ -109,7 +109,7 @@ internal partial class Module1
         CChangedEvent.TYPE type = (CChangedEvent.TYPE)(*(int*)((nint)parameter + 20));
         target = (CChangedEvent.TYPE*)(*(int*)((nint)parameter + 12));
         sbyte* name = (sbyte*)(*(int*)((nint)parameter + 8));
-        value = dbp(@params, name);
+        value = FindParameter(@params, name);
         if (value == null)
         {
             *(int*)target = (int)type;
@@ -122,28 +122,28 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe void ena(dv* list)
+    internal static unsafe void RemoveAll(dv* list)
     {
         // Empties the list and keeps its grow step.
         eol(list, 0, (uint)(*(int*)list));
     }
 
-    internal static unsafe void enb(dx* list)
+    internal static unsafe void RemoveAll(BoolArray* list)
     {
         // Empties the list and keeps its grow step. The bool array has no per-element cleanup.
-        eoq(list, 0, (uint)(*(int*)list));
+        BoolArrayInit(list, 0, (uint)(*(int*)list));
     }
 
-    internal static unsafe void enc(dy* list)
+    internal static unsafe void RemoveAll(dy* list)
     {
         // Empties the list and keeps its grow step.
         eou(list, 0, (uint)(*(int*)list));
     }
 
-    internal static unsafe void enf(dz* list)
+    internal static unsafe void RemoveAll(UInt32Array* list)
     {
         // Empties the list and keeps its grow step.
-        eox(list, 0, (uint)(*(int*)list));
+        UInt32ArrayInit(list, 0, (uint)(*(int*)list));
     }
 
     /// <summary>
@@ -151,7 +151,7 @@ internal partial class Module1
     /// init routine frees the array at offset 12 when it is nonzero, so the header must be cleared
     /// before that call.
     /// </summary>
-    internal static unsafe dh* eng(dh* list, uint nStartCount, uint nGrowCount)
+    internal static unsafe dh* ConstructArray(dh* list, uint nStartCount, uint nGrowCount)
     {
         *(int*)((nint)list + 0) = 16;
         *(int*)((nint)list + 4) = 0;
@@ -162,40 +162,40 @@ internal partial class Module1
         return list;
     }
 
-    internal static unsafe dk* enr(dk* list, uint nStartCount, uint nGrowCount)
+    internal static unsafe SingleChartDataArray* ConstructArray(SingleChartDataArray* list, uint nStartCount, uint nGrowCount)
     {
         *(int*)((nint)list + 0) = 16;
         *(int*)((nint)list + 4) = 0;
         *(int*)((nint)list + 8) = 0;
         *(int*)((nint)list + 12) = 0;
-        // Same header setup as eng, for a list of SingleChartData pointers.
-        epx(list, nStartCount, nGrowCount);
+        // Same header setup as ConstructArray, for a list of SingleChartData pointers.
+        SingleChartDataArrayInit(list, nStartCount, nGrowCount);
         return list;
     }
 
-    internal static unsafe ia* enu(ia* list, uint nStartCount, uint nGrowCount)
+    internal static unsafe ResultPairArray* ConstructArray(ResultPairArray* list, uint nStartCount, uint nGrowCount)
     {
         *(int*)((nint)list + 0) = 16;
         *(int*)((nint)list + 4) = 0;
         *(int*)((nint)list + 8) = 0;
         *(int*)((nint)list + 12) = 0;
-        // Same header setup as eng, for a list of ResultPair pointers.
-        eqf(list, nStartCount, nGrowCount);
+        // Same header setup as ConstructArray, for a list of ResultPair pointers.
+        ResultPairArrayInit(list, nStartCount, nGrowCount);
         return list;
     }
 
-    internal static unsafe ie* env(ie* list, uint nStartCount, uint nGrowCount)
+    internal static unsafe TaskSpecArray* ConstructArray(TaskSpecArray* list, uint nStartCount, uint nGrowCount)
     {
         *(int*)((nint)list + 0) = 16;
         *(int*)((nint)list + 4) = 0;
         *(int*)((nint)list + 8) = 0;
         *(int*)((nint)list + 12) = 0;
-        // Same header setup as eng, for a list of TaskSpec pointers.
-        eqj(list, nStartCount, nGrowCount);
+        // Same header setup as ConstructArray, for a list of TaskSpec pointers.
+        TaskSpecArrayInit(list, nStartCount, nGrowCount);
         return list;
     }
 
-    internal static unsafe bool eny(sbyte* Path)
+    internal static unsafe bool DeleteFileEvenIfReadOnly(sbyte* Path)
     {
         // DeleteFileA returns nonzero on success. Only the exact value 1 is treated as success
         // here.
@@ -228,7 +228,7 @@ internal partial class Module1
     /// through its first word and holds its string at offset 8. The first node that matches is
     /// returned.
     /// </summary>
-    internal static unsafe NODE* eob(az* list, sbyte* lpszString)
+    internal static unsafe NODE* FindStringNode(StringList* list, sbyte* lpszString)
     {
         bool success;
         NODE* node;
@@ -246,7 +246,7 @@ internal partial class Module1
 
         do
         {
-            success = enw((sbyte*)((nint)node + 8), lpszString);
+            success = StringEquals((sbyte*)((nint)node + 8), lpszString);
             if (success == true)
             {
                 // We found a match.
@@ -260,7 +260,7 @@ internal partial class Module1
         return null;
     }
 
-    internal static unsafe bool eoj(bp* list, uint nGrow)
+    internal static unsafe bool GrowInt32Array(Int32Array* list, uint nGrow)
     {
         int* new_array;
 
@@ -288,7 +288,7 @@ internal partial class Module1
     /// Resets the list to hold nStartCount one-byte elements. Any previous array is freed first,
     /// and the count always restarts at 0.
     /// </summary>
-    internal static unsafe bool eoq(dx* list, uint nStartCount, uint nGrowCount)
+    internal static unsafe bool BoolArrayInit(BoolArray* list, uint nStartCount, uint nGrowCount)
     {
         void* new_array;
         uint size;
@@ -366,7 +366,7 @@ internal partial class Module1
         return true;
     }
 
-    internal static unsafe bool eox(dz* list, uint nStartCount, uint nGrowCount)
+    internal static unsafe bool UInt32ArrayInit(UInt32Array* list, uint nStartCount, uint nGrowCount)
     {
         void* new_array;
         uint size;
@@ -408,7 +408,7 @@ internal partial class Module1
     /// Resets a list of owned LicenseInfo2 pointers. Every counted entry is destroyed before the
     /// array itself is freed.
     /// </summary>
-    internal static unsafe bool epb(db* list, uint nStartCount, uint nGrowCount)
+    internal static unsafe bool LicenseInfoArrayInit(LicenseInfoArray* list, uint nStartCount, uint nGrowCount)
     {
         void* new_array;
         uint i;
@@ -424,7 +424,7 @@ internal partial class Module1
                 {
                     // Only slots below the count are released. Slots between the count and the
                     // capacity are never read.
-                    eqt((LicenseInfo2**)((int)(i << 2) + *(int*)((nint)list + 12)));
+                    DeleteLicenseInfo((LicenseInfo2**)((int)(i << 2) + *(int*)((nint)list + 12)));
                     ++i;
                 } while (i < (uint)(*(int*)((nint)list + 8)));
             }
@@ -458,7 +458,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The same reset as epb, releasing each counted entry through equ.
+    /// The same reset as LicenseInfoArrayInit, releasing each counted entry through equ.
     /// </summary>
     internal static unsafe bool epc(dc* list, uint nStartCount, uint nGrowCount)
     {
@@ -508,7 +508,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The same reset as epb, releasing each counted entry through eqw.
+    /// The same reset as LicenseInfoArrayInit, releasing each counted entry through eqw.
     /// </summary>
     internal static unsafe bool epd(dd* list, uint nStartCount, uint nGrowCount)
     {
@@ -558,9 +558,9 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The same reset as epb, for owned ChangeLogEntry pointers.
+    /// The same reset as LicenseInfoArrayInit, for owned ChangeLogEntry pointers.
     /// </summary>
-    internal static unsafe bool epf(de* list, uint nStartCount, uint nGrowCount)
+    internal static unsafe bool ChangeLogEntryArrayInit(ChangeLogEntryArray* list, uint nStartCount, uint nGrowCount)
     {
         void* new_array;
         uint i;
@@ -574,7 +574,7 @@ internal partial class Module1
             {
                 do
                 {
-                    eqx((ChangeLogEntry**)((int)(i << 2) + *(int*)((nint)list + 12)));
+                    DeleteChangeLogEntry((ChangeLogEntry**)((int)(i << 2) + *(int*)((nint)list + 12)));
                     i = i + 1;
                 } while (i < (uint)(*(int*)((nint)list + 8)));
             }
@@ -610,7 +610,7 @@ internal partial class Module1
         return true;
     }
 
-    internal static unsafe bool epl(di* list, uint nGrow)
+    internal static unsafe bool GrowFileShareArray(FileShareArray* list, uint nGrow)
     {
         FileShareStruct** new_array;
 
@@ -628,9 +628,10 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The same reset as epb, for owned FileShareStruct pointers added through epn.
+    /// The same reset as LicenseInfoArrayInit, for owned FileShareStruct pointers added through
+    /// FileShareArrayAdd.
     /// </summary>
-    internal static unsafe bool epm(di* list, uint nStartCount, uint nGrowCount)
+    internal static unsafe bool FileShareArrayInit(FileShareArray* list, uint nStartCount, uint nGrowCount)
     {
         void* new_array;
         uint count;
@@ -644,7 +645,7 @@ internal partial class Module1
             {
                 do
                 {
-                    era((FileShareStruct**)((int)(count << 2) + *(int*)((nint)list + 12)));
+                    DeleteFileShare((FileShareStruct**)((int)(count << 2) + *(int*)((nint)list + 12)));
                     ++count;
                 } while (count < (uint)(*(int*)((nint)list + 8)));
             }
@@ -675,7 +676,7 @@ internal partial class Module1
         return true;
     }
 
-    internal static unsafe uint epn(di* list, FileShareStruct* NewElement)
+    internal static unsafe uint FileShareArrayAdd(FileShareArray* list, FileShareStruct* NewElement)
     {
         FileShareStruct** new_element_pointer;
         FileShareStruct* new_element;
@@ -686,21 +687,21 @@ internal partial class Module1
         // grown by the default step before the next free slot is addressed.
         if ((uint)(*(int*)((nint)list + 8)) >= (uint)(*(int*)((nint)list + 4)))
         {
-            epl(list, 0);
+            GrowFileShareArray(list, 0);
         }
 
         // The slot address is computed only after the possible grow, because growing can move the
         // array to a new block.
         new_element_pointer = (FileShareStruct**)(*(int*)((nint)list + 8) * 4 + *(int*)((nint)list + 12));
-        // Each element is a 32-byte copy owned by the list. It is released later through era when
-        // the list is reset.
+        // Each element is a 32-byte copy owned by the list. It is released later through
+        // DeleteFileShare when the list is reset.
         new_element = (FileShareStruct*)@new(32);
         bool constructed = false;
         try
         {
             if (new_element != null)
             {
-                result = czw(new_element, NewElement);
+                result = CopyFileShare(new_element, NewElement);
                 constructed = true;
             }
             else
@@ -734,12 +735,12 @@ internal partial class Module1
     /// Looks up an integer setting. The value left in dest is returned in every case. pDefaultUsed
     /// is optional and is set true whenever the name is missing or the parse fails.
     /// </summary>
-    internal static unsafe int epq(CParameterStore* store, int* dest, sbyte* pName, int Default, bool* pDefaultUsed)
+    internal static unsafe int GetInt32ParameterOrDefault(CParameterStore* store, int* dest, sbyte* pName, int Default, bool* pDefaultUsed)
     {
         bool found;
         sbyte* value;
 
-        value = dbp(store, pName);
+        value = FindParameter(store, pName);
         if (value == null)
         {
             *(int*)dest = Default;
@@ -770,14 +771,14 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The same as epq, typed as a database change action.
+    /// The same as GetInt32ParameterOrDefault, typed as a database change action.
     /// </summary>
-    internal static unsafe DATABASE_CHANGE_ACTION epr(CParameterStore* store, DATABASE_CHANGE_ACTION* dest, sbyte* pName, DATABASE_CHANGE_ACTION Default, bool* pDefaultUsed)
+    internal static unsafe DATABASE_CHANGE_ACTION GetChangeActionParameterOrDefault(CParameterStore* store, DATABASE_CHANGE_ACTION* dest, sbyte* pName, DATABASE_CHANGE_ACTION Default, bool* pDefaultUsed)
     {
         bool found;
         sbyte* value;
 
-        value = dbp(store, pName);
+        value = FindParameter(store, pName);
         if (value == null)
         {
             *(int*)dest = (int)Default;
@@ -806,7 +807,7 @@ internal partial class Module1
         return (DATABASE_CHANGE_ACTION)(*(int*)dest);
     }
 
-    internal static unsafe bool ept(dj* list, uint nGrow)
+    internal static unsafe bool GrowChartOptionsArray(ChartOptionsArray* list, uint nGrow)
     {
         ChartOptionsStruct** new_array;
 
@@ -827,17 +828,17 @@ internal partial class Module1
         return true;
     }
 
-    internal static unsafe uint epv(dj* list, ChartOptionsStruct* NewElement)
+    internal static unsafe uint ChartOptionsArrayAdd(ChartOptionsArray* list, ChartOptionsStruct* NewElement)
     {
         ChartOptionsStruct** new_element_pointer;
         ChartOptionsStruct* new_element;
         ChartOptionsStruct* result;
         uint index;
 
-        // The same full check as in epn applies, with ChartOptionsStruct elements.
+        // The same full check as in FileShareArrayAdd applies, with ChartOptionsStruct elements.
         if ((uint)(*(int*)((nint)list + 8)) >= (uint)(*(int*)((nint)list + 4)))
         {
-            ept(list, 0);
+            GrowChartOptionsArray(list, 0);
         }
 
         new_element_pointer = (ChartOptionsStruct**)(*(int*)((nint)list + 8) * 4 + *(int*)((nint)list + 12));
@@ -848,7 +849,7 @@ internal partial class Module1
         {
             if (new_element != null)
             {
-                result = czp(new_element, NewElement);
+                result = CopyChartOptions(new_element, NewElement);
                 constructed = true;
             }
             else
@@ -873,7 +874,7 @@ internal partial class Module1
         return index;
     }
 
-    internal static unsafe bool epw(dk* list, uint nGrow)
+    internal static unsafe bool GrowSingleChartDataArray(SingleChartDataArray* list, uint nGrow)
     {
         SingleChartData** new_array;
 
@@ -896,9 +897,9 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The same reset as epb, for owned SingleChartData pointers.
+    /// The same reset as LicenseInfoArrayInit, for owned SingleChartData pointers.
     /// </summary>
-    internal static unsafe bool epx(dk* list, uint nStartCount, uint nGrowCount)
+    internal static unsafe bool SingleChartDataArrayInit(SingleChartDataArray* list, uint nStartCount, uint nGrowCount)
     {
         void* new_array;
         uint i;
@@ -912,7 +913,7 @@ internal partial class Module1
             {
                 do
                 {
-                    erb((SingleChartData**)((int)(i << 2) + *(int*)((nint)list + 12)));
+                    DeleteSingleChartData((SingleChartData**)((int)(i << 2) + *(int*)((nint)list + 12)));
                     ++i;
                 } while (i < (uint)(*(int*)((nint)list + 8)));
             }
@@ -946,14 +947,14 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The same as epq for an unsigned value, parsed through ParseUInt32.
+    /// The same as GetInt32ParameterOrDefault for an unsigned value, parsed through ParseUInt32.
     /// </summary>
-    internal static unsafe uint epy(CParameterStore* store, uint* dest, sbyte* pName, uint Default, bool* pDefaultUsed)
+    internal static unsafe uint GetUInt32ParameterOrDefault(CParameterStore* store, uint* dest, sbyte* pName, uint Default, bool* pDefaultUsed)
     {
         bool found;
         sbyte* value;
 
-        value = dbp(store, pName);
+        value = FindParameter(store, pName);
         if (value == null)
         {
             *(int*)dest = (int)Default;
@@ -982,7 +983,7 @@ internal partial class Module1
         return ((uint)(*(int*)dest));
     }
 
-    internal static unsafe uint eqa(eb* list, guardxlib.commands.ismx.admin.Action* NewElement)
+    internal static unsafe uint ActionArrayAdd(eb* list, guardxlib.commands.ismx.admin.Action* NewElement)
     {
         uint index;
 
@@ -990,18 +991,18 @@ internal partial class Module1
         // the count times 12 plus the array base.
         if ((uint)(*(int*)((nint)list + 8)) >= (uint)(*(int*)((nint)list + 4)))
         {
-            erp((df*)list, 0);
+            GrowActionArray((ActionArray*)list, 0);
         }
         // Copies NewElement into the next inline slot. For count 3, the slot starts 36 bytes into
         // the array.
-        eqs(*(int*)((nint)list + 8) * 12 + *(int*)((nint)list + 12), NewElement);
+        ConstructAction(*(int*)((nint)list + 8) * 12 + *(int*)((nint)list + 12), NewElement);
         // Returns the index before the increment.
         index = (uint)(*(int*)((nint)list + 8));
         *(int*)((nint)list + 8) = (int)index + 1;
         return index;
     }
 
-    internal static unsafe bool eqe(ia* list, uint nGrow)
+    internal static unsafe bool GrowResultPairArray(ResultPairArray* list, uint nGrow)
     {
         ResultPair** new_array;
 
@@ -1023,9 +1024,9 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The same reset as epb, releasing each counted entry through erd.
+    /// The same reset as LicenseInfoArrayInit, releasing each counted entry through DeleteResultPair.
     /// </summary>
-    internal static unsafe bool eqf(ia* list, uint nStartCount, uint nGrowCount)
+    internal static unsafe bool ResultPairArrayInit(ResultPairArray* list, uint nStartCount, uint nGrowCount)
     {
         void* new_array;
         uint i;
@@ -1039,7 +1040,7 @@ internal partial class Module1
             {
                 do
                 {
-                    erd((int)(i << 2) + *(int*)((nint)list + 12));
+                    DeleteResultPair((int)(i << 2) + *(int*)((nint)list + 12));
                     ++i;
                 } while (i < (uint)(*(int*)((nint)list + 8)));
             }
@@ -1073,7 +1074,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The same reset as epb, releasing each counted entry through ere.
+    /// The same reset as LicenseInfoArrayInit, releasing each counted entry through ere.
     /// </summary>
     internal static unsafe bool eqh(ib* list, uint nStartCount, uint nGrowCount)
     {
@@ -1123,7 +1124,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The same reset as epb, releasing each counted entry through erf.
+    /// The same reset as LicenseInfoArrayInit, releasing each counted entry through erf.
     /// </summary>
     internal static unsafe bool eqi(ic* list, uint nStartCount, uint nGrowCount)
     {
@@ -1173,9 +1174,9 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The same reset as epb, for owned TaskSpec pointers.
+    /// The same reset as LicenseInfoArrayInit, for owned TaskSpec pointers.
     /// </summary>
-    internal static unsafe bool eqj(ie* list, uint nStartCount, uint nGrowCount)
+    internal static unsafe bool TaskSpecArrayInit(TaskSpecArray* list, uint nStartCount, uint nGrowCount)
     {
         void* new_array;
         uint i;
@@ -1189,7 +1190,7 @@ internal partial class Module1
             {
                 do
                 {
-                    erg((TaskSpec**)((int)(i << 2) + *(int*)((nint)list + 12)));
+                    DeleteTaskSpec((TaskSpec**)((int)(i << 2) + *(int*)((nint)list + 12)));
                     ++i;
                 } while (i < (uint)(*(int*)((nint)list + 8)));
             }
@@ -1226,14 +1227,14 @@ internal partial class Module1
     /// Destroys and deletes the entry held in one slot. A null slot, such as one left by a failed
     /// allocation, is skipped.
     /// </summary>
-    internal static unsafe void eqt(LicenseInfo2** slot)
+    internal static unsafe void DeleteLicenseInfo(LicenseInfo2** slot)
     {
         LicenseInfo2* item;
 
         item = (LicenseInfo2*)(*(int*)slot);
         if (item != null)
         {
-            dze(item);
+            DestroyLicenseInfo(item);
             delete(item);
         }
     }
@@ -1241,14 +1242,14 @@ internal partial class Module1
     /// <summary>
     /// Destroys and deletes one ChangeLogEntry slot. Null slots are skipped.
     /// </summary>
-    internal static unsafe void eqx(ChangeLogEntry** slot)
+    internal static unsafe void DeleteChangeLogEntry(ChangeLogEntry** slot)
     {
         ChangeLogEntry* item;
 
         item = (ChangeLogEntry*)(*(int*)slot);
         if (item != null)
         {
-            dzg(item);
+            DestroyChangeLogEntry(item);
             delete(item);
         }
     }
@@ -1256,14 +1257,14 @@ internal partial class Module1
     /// <summary>
     /// Destroys and deletes one FileShareStruct slot. Null slots are skipped.
     /// </summary>
-    internal static unsafe void era(FileShareStruct** slot)
+    internal static unsafe void DeleteFileShare(FileShareStruct** slot)
     {
         FileShareStruct* item;
 
         item = (FileShareStruct*)(*(int*)slot);
         if (item != null)
         {
-            czo(item);
+            DestroyFileShare(item);
             delete(item);
         }
     }
@@ -1271,14 +1272,14 @@ internal partial class Module1
     /// <summary>
     /// Destroys and deletes one SingleChartData slot. Null slots are skipped.
     /// </summary>
-    internal static unsafe void erb(SingleChartData** slot)
+    internal static unsafe void DeleteSingleChartData(SingleChartData** slot)
     {
         SingleChartData* item;
 
         item = (SingleChartData*)(*(int*)slot);
         if (item != null)
         {
-            drw(item);
+            DestroySingleChartData(item);
             delete(item);
         }
     }
@@ -1286,19 +1287,19 @@ internal partial class Module1
     /// <summary>
     /// Destroys and deletes one TaskSpec slot. Null slots are skipped.
     /// </summary>
-    internal static unsafe void erg(TaskSpec** slot)
+    internal static unsafe void DeleteTaskSpec(TaskSpec** slot)
     {
         TaskSpec* item;
 
         item = (TaskSpec*)(*(int*)slot);
         if (item != null)
         {
-            erh(item);
+            DestroyTaskSpec(item);
             delete(item);
         }
     }
 
-    internal static unsafe bool erk(dx* list, uint nGrow)
+    internal static unsafe bool GrowBoolArray(BoolArray* list, uint nGrow)
     {
         bool* new_array;
 
@@ -1307,8 +1308,8 @@ internal partial class Module1
             nGrow = ((uint)(*(int*)((nint)list + 0)));
         }
 
-        // The dx array holds one byte per element, so the new size is the slot count with no
-        // shift. This matches the unshifted malloc in eoq.
+        // The BoolArray holds one byte per element, so the new size is the slot count with no
+        // shift. This matches the unshifted malloc in BoolArrayInit.
         new_array = (bool*)realloc(*(int*)((nint)list + 12), ((uint)(*(int*)((nint)list + 4)) + nGrow));
         if (new_array == null)
         {
@@ -1321,7 +1322,7 @@ internal partial class Module1
         return true;
     }
 
-    internal static unsafe bool ern(dz* list, uint nGrow)
+    internal static unsafe bool GrowUInt32Array(UInt32Array* list, uint nGrow)
     {
         uint* new_element_pointer;
 
@@ -1330,7 +1331,7 @@ internal partial class Module1
             nGrow = ((uint)(*(int*)((nint)list + 0)));
         }
 
-        // The dz array holds 4-byte values, hence the shift by 2.
+        // The UInt32Array holds 4-byte values, hence the shift by 2.
         new_element_pointer = (uint*)realloc(*(int*)((nint)list + 12), ((uint)(*(int*)((nint)list + 4)) + nGrow) << 2);
         if (new_element_pointer == null)
         {
@@ -1343,7 +1344,7 @@ internal partial class Module1
         return true;
     }
 
-    internal static unsafe bool erp(df* list, uint nGrow)
+    internal static unsafe bool GrowActionArray(ActionArray* list, uint nGrow)
     {
         guardxlib.commands.ismx.admin.Action* new_array;
 
@@ -1364,7 +1365,7 @@ internal partial class Module1
         return true;
     }
 
-    internal static unsafe bool erq(dg* list, uint nGrow)
+    internal static unsafe bool GrowVirusRefArray(VirusRefArray* list, uint nGrow)
     {
         VirusRef* new_array;
 

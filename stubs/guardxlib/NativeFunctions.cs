@@ -1,8 +1,9 @@
 // Stand-in for the native half of mguardxlib (guardxlib), which is not part of this source tree:
 // the functions that Module1.cs and MelvaNia_generated.module.cs call and that have no body there.
-// Lists follow eoq, epx and epm (grow step at 0, capacity at 4, count at 8, array at 12) with the
-// element size their callers imply, 4 bytes where nothing shows it. The pipe commands have no
-// transport here: they send and read nothing. No job of the add-in reaches these functions.
+// Lists follow BoolArrayInit, SingleChartDataArrayInit and FileShareArrayInit (grow step at 0,
+// capacity at 4, count at 8, array at 12) with the element size their callers imply, 4 bytes where
+// nothing shows it. The pipe commands have no transport here: they send and read nothing. No job of
+// the add-in reaches these functions.
 using System.Runtime.InteropServices;
 
 internal partial class Module1
@@ -15,8 +16,8 @@ internal partial class Module1
     #region Lists
 
     /// <summary>
-    /// Resets a list to nStartCount elements of elementSize bytes, as eoq does. Elements that own
-    /// memory are released by the caller before.
+    /// Resets a list to nStartCount elements of elementSize bytes, as BoolArrayInit does. Elements
+    /// that own memory are released by the caller before.
     /// </summary>
     static unsafe bool InitList(void* list, uint nStartCount, uint nGrowCount, uint elementSize)
     {
@@ -80,22 +81,23 @@ internal partial class Module1
     internal static unsafe bool eqb(ec* list, uint nStartCount, uint nGrowCount) { return InitList(list, nStartCount, nGrowCount, 4); }
     internal static unsafe bool dau(ba* list, uint nStartCount, uint nGrowCount) { return InitList(list, nStartCount, nGrowCount, 4); }
     /// <summary>
-    /// The int list that eoj grows.
+    /// The int list that GrowInt32Array grows.
     /// </summary>
-    internal static unsafe bool dav(bp* list, uint nStartCount, uint nGrowCount) { return InitList(list, nStartCount, nGrowCount, 4); }
+    internal static unsafe bool Int32ArrayInit(Int32Array* list, uint nStartCount, uint nGrowCount) { return InitList(list, nStartCount, nGrowCount, 4); }
     /// <summary>
-    /// The VirusRef list that erq grows, 8 bytes a element.
+    /// The VirusRef list that GrowVirusRefArray grows, 8 bytes a element.
     /// </summary>
-    internal static unsafe bool epi(dg* list, uint nStartCount, uint nGrowCount) { return InitList(list, nStartCount, nGrowCount, 8); }
+    internal static unsafe bool VirusRefArrayInit(VirusRefArray* list, uint nStartCount, uint nGrowCount) { return InitList(list, nStartCount, nGrowCount, 8); }
     /// <summary>
-    /// The Action list that eqa fills inline, 12 bytes a element.
+    /// The Action list that ActionArrayAdd fills inline, 12 bytes a element.
     /// </summary>
-    internal static unsafe bool epz(eb* list, uint nStartCount, uint nGrowCount) { return InitList(list, nStartCount, nGrowCount, 12); }
+    internal static unsafe bool ActionArrayInit(eb* list, uint nStartCount, uint nGrowCount) { return InitList(list, nStartCount, nGrowCount, 12); }
 
     /// <summary>
-    /// The list of owned ChartOptionsStruct copies that epv fills; each counted one is deleted.
+    /// The list of owned ChartOptionsStruct copies that ChartOptionsArrayAdd fills; each counted one
+    /// is deleted.
     /// </summary>
-    internal static unsafe bool epu(dj* list, uint nStartCount, uint nGrowCount)
+    internal static unsafe bool ChartOptionsArrayInit(ChartOptionsArray* list, uint nStartCount, uint nGrowCount)
     {
         if (*(int*)((nint)list + 12) != 0)
         {
@@ -111,14 +113,14 @@ internal partial class Module1
 
     internal static unsafe void equ(int slot) { DeleteSlot(slot); }
     internal static unsafe void eqw(int slot) { DeleteSlot(slot); }
-    internal static unsafe void erd(int slot) { DeleteSlot(slot); }
+    internal static unsafe void DeleteResultPair(int slot) { DeleteSlot(slot); }
     internal static unsafe void ere(int slot) { DeleteSlot(slot); }
     internal static unsafe void erf(int slot) { DeleteSlot(slot); }
 
     /// <summary>
     /// Copies an 8-byte FileRef into its slot.
     /// </summary>
-    internal static unsafe void dpr(int slot, guardxlib.commands.guardxservice.CGetFilesytemCommand.FileRef* NewElement)
+    internal static unsafe void ConstructFileRef(int slot, guardxlib.commands.guardxservice.CGetFilesytemCommand.FileRef* NewElement)
     {
         *(long*)slot = *(long*)NewElement;
     }
@@ -126,28 +128,28 @@ internal partial class Module1
     /// <summary>
     /// Copies a 12-byte Action into its slot.
     /// </summary>
-    internal static unsafe void eqs(int slot, guardxlib.commands.ismx.admin.Action* NewElement)
+    internal static unsafe void ConstructAction(int slot, guardxlib.commands.ismx.admin.Action* NewElement)
     {
         *(long*)slot = *(long*)NewElement;
         *(int*)(slot + 8) = *(int*)((nint)NewElement + 8);
     }
 
     // The elements below own nothing that is known here, so destroying one releases nothing.
-    internal static unsafe void dku(int slot) { }
-    internal static unsafe void den(guardxlib.commands.guardxservice.LicenseRef* a) { }
-    internal static unsafe void dze(LicenseInfo2* a) { }
-    internal static unsafe void dzg(ChangeLogEntry* a) { }
-    internal static unsafe void czo(FileShareStruct* a) { }
-    internal static unsafe void drw(SingleChartData* a) { }
-    internal static unsafe void erh(TaskSpec* a) { }
+    internal static unsafe void DestroyFileRef(int slot) { }
+    internal static unsafe void DestroyLicenseRef(guardxlib.commands.guardxservice.LicenseRef* a) { }
+    internal static unsafe void DestroyLicenseInfo(LicenseInfo2* a) { }
+    internal static unsafe void DestroyChangeLogEntry(ChangeLogEntry* a) { }
+    internal static unsafe void DestroyFileShare(FileShareStruct* a) { }
+    internal static unsafe void DestroySingleChartData(SingleChartData* a) { }
+    internal static unsafe void DestroyTaskSpec(TaskSpec* a) { }
 
-    internal static unsafe FileShareStruct* czw(FileShareStruct* a, FileShareStruct* source)
+    internal static unsafe FileShareStruct* CopyFileShare(FileShareStruct* a, FileShareStruct* source)
     {
         *a = *source;
         return a;
     }
 
-    internal static unsafe ChartOptionsStruct* czp(ChartOptionsStruct* a, ChartOptionsStruct* source)
+    internal static unsafe ChartOptionsStruct* CopyChartOptions(ChartOptionsStruct* a, ChartOptionsStruct* source)
     {
         *a = *source;
         return a;
@@ -161,7 +163,7 @@ internal partial class Module1
     /// Appends a copy of the string to a string list: count at 0, head at 4, tail at 8; a node links
     /// to the next at 0 and holds its string at 8.
     /// </summary>
-    static unsafe void AddString(az* list, sbyte* lpszString)
+    static unsafe void AddString(StringList* list, sbyte* lpszString)
     {
         int length = 0;
         while (lpszString[length] != 0)
@@ -183,7 +185,7 @@ internal partial class Module1
     /// <summary>
     /// Appends a copy of every string of source to list.
     /// </summary>
-    internal static unsafe void dan(az* list, az* source)
+    internal static unsafe void CopyStringList(StringList* list, StringList* source)
     {
         for (NODE* node = (NODE*)*(int*)((nint)source + 4); node != null; node = (NODE*)*(int*)node)
             AddString(list, (sbyte*)((nint)node + 8));
@@ -193,12 +195,12 @@ internal partial class Module1
     /// Reads the lines of an open file into the list. Reading files is not part of this stand-in,
     /// so nothing is added and no line is available.
     /// </summary>
-    internal static unsafe uint dqi(az* list, void* hFile)
+    internal static unsafe uint ReadFromHandle(StringList* list, void* hFile)
     {
         return 0;
     }
 
-    internal static unsafe bool enw(sbyte* lpszString1, sbyte* lpszString2)
+    internal static unsafe bool StringEquals(sbyte* lpszString1, sbyte* lpszString2)
     {
         while (*lpszString1 != 0 && *lpszString1 == *lpszString2)
         {
@@ -208,7 +210,7 @@ internal partial class Module1
         return *lpszString1 == *lpszString2;
     }
 
-    internal static unsafe string czu(sbyte* lpszString)
+    internal static unsafe string ToManagedString(sbyte* lpszString)
     {
         return new string(lpszString);
     }
@@ -217,7 +219,7 @@ internal partial class Module1
     /// Looks up a parameter. The store is a string list of "name=value" entries; the value of the
     /// first entry with the name is returned, null when there is none.
     /// </summary>
-    internal static unsafe sbyte* dbp(guardxlib.CParameterStore* store, sbyte* pName)
+    internal static unsafe sbyte* FindParameter(guardxlib.CParameterStore* store, sbyte* pName)
     {
         for (NODE* node = (NODE*)*(int*)((nint)store + 4); node != null; node = (NODE*)*(int*)node)
         {
@@ -237,7 +239,7 @@ internal partial class Module1
     /// <summary>
     /// Assigns a copy of the string to a string object, which holds its buffer at offset 0.
     /// </summary>
-    internal static unsafe void dam(av* dest, sbyte* lpszString)
+    internal static unsafe void AssignString(NativeString* dest, sbyte* lpszString)
     {
         int length = 0;
         if (lpszString != null)
@@ -260,7 +262,7 @@ internal partial class Module1
     /// Parses a 16-bit unsigned value as ParseUInt32 does; a value above 65535 is rejected.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool erv(sbyte* a, ushort* dest)
+    internal static unsafe bool ParseUInt16(sbyte* a, ushort* dest)
     {
         uint value;
         if (!ParseUInt32(a, &value) || value > 65535u)
@@ -273,7 +275,7 @@ internal partial class Module1
     /// Parses a signed 64-bit value as ParseInt32 does.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool erw(sbyte* a, long* dest)
+    internal static unsafe bool ParseInt64(sbyte* a, long* dest)
     {
         var negative = *a == 45;
         if (negative || *a == 43)
@@ -299,32 +301,32 @@ internal partial class Module1
 
     // An event is copied whole; the stand-in gives no new ids, and so a copy owns nothing that
     // destroying it would release.
-    internal static unsafe guardxlib.commands.ismx.admin.CChangedEvent* dzx(guardxlib.commands.ismx.admin.CChangedEvent* a, guardxlib.commands.ismx.admin.CChangedEvent* source, bool fGenerateNewId)
+    internal static unsafe guardxlib.commands.ismx.admin.CChangedEvent* CopyChangedEvent(guardxlib.commands.ismx.admin.CChangedEvent* a, guardxlib.commands.ismx.admin.CChangedEvent* source, bool fGenerateNewId)
     {
         *a = *source;
         return a;
     }
-    internal static unsafe guardxlib.commands.ismx.admin.CClientUnreachableEvent* eah(guardxlib.commands.ismx.admin.CClientUnreachableEvent* a, guardxlib.commands.ismx.admin.CClientUnreachableEvent* source, bool fGenerateNewId)
+    internal static unsafe guardxlib.commands.ismx.admin.CClientUnreachableEvent* CopyClientUnreachableEvent(guardxlib.commands.ismx.admin.CClientUnreachableEvent* a, guardxlib.commands.ismx.admin.CClientUnreachableEvent* source, bool fGenerateNewId)
     {
         *a = *source;
         return a;
     }
-    internal static unsafe guardxlib.commands.ismx.admin.CIsOnlineEvent* ear(guardxlib.commands.ismx.admin.CIsOnlineEvent* a, guardxlib.commands.ismx.admin.CIsOnlineEvent* source, bool fGenerateNewId)
+    internal static unsafe guardxlib.commands.ismx.admin.CIsOnlineEvent* CopyIsOnlineEvent(guardxlib.commands.ismx.admin.CIsOnlineEvent* a, guardxlib.commands.ismx.admin.CIsOnlineEvent* source, bool fGenerateNewId)
     {
         *a = *source;
         return a;
     }
-    internal static unsafe guardxlib.commands.ismx.admin.CIsGuardedEvent* eba(guardxlib.commands.ismx.admin.CIsGuardedEvent* a, guardxlib.commands.ismx.admin.CIsGuardedEvent* source, bool fGenerateNewId)
+    internal static unsafe guardxlib.commands.ismx.admin.CIsGuardedEvent* CopyIsGuardedEvent(guardxlib.commands.ismx.admin.CIsGuardedEvent* a, guardxlib.commands.ismx.admin.CIsGuardedEvent* source, bool fGenerateNewId)
     {
         *a = *source;
         return a;
     }
-    internal static unsafe guardxlib.commands.ismx.admin.CRolloutEvent* ebv(guardxlib.commands.ismx.admin.CRolloutEvent* a, guardxlib.commands.ismx.admin.CRolloutEvent* source, bool fGenerateNewId)
+    internal static unsafe guardxlib.commands.ismx.admin.CRolloutEvent* CopyRolloutEvent(guardxlib.commands.ismx.admin.CRolloutEvent* a, guardxlib.commands.ismx.admin.CRolloutEvent* source, bool fGenerateNewId)
     {
         *a = *source;
         return a;
     }
-    internal static unsafe guardxlib.commands.ismx.admin.CCommandResultEvent* ect(guardxlib.commands.ismx.admin.CCommandResultEvent* a, guardxlib.commands.ismx.admin.CCommandResultEvent* source, bool fGenerateNewId)
+    internal static unsafe guardxlib.commands.ismx.admin.CCommandResultEvent* CopyCommandResultEvent(guardxlib.commands.ismx.admin.CCommandResultEvent* a, guardxlib.commands.ismx.admin.CCommandResultEvent* source, bool fGenerateNewId)
     {
         *a = *source;
         return a;
@@ -341,17 +343,17 @@ internal partial class Module1
     #region Pipe commands
 
     // No transport: a command is not sent, nothing is written or read, and its state stays as it is.
-    internal static unsafe void dqm(guardxlib.commands.comm.CMelvaniaPipeCommT* a, guardxlib.commands.internal_.CMelvaniaPipeCommand* pCmd, int timeout, bool fAsync, bool fForceConnection, guardxlib.comm.CConnectionFailureHandler* h) { }
-    internal static unsafe void dqm(guardxlib.commands.comm.CMelvaniaPipeCommT* a, guardxlib.commands.internal_.CMelvaniaPipeCommand* pCmd, int timeout, bool fForceConnection, guardxlib.comm.CConnectionFailureHandler* h) { }
-    internal static unsafe void evb(guardxlib.commands.internal_.CMelvaniaPipeCommand* a, MelvaniaPipe* @in, MelvaniaPipe* @out, guardxlib.CMelvaniaSessionContext* context) { }
-    internal static unsafe bool ewe(guardxlib.commands.internal_.CMelvaniaPipeCommand* a, MelvaniaPipe* @out) { return false; }
-    internal static unsafe bool ewf(guardxlib.commands.internal_.CMelvaniaPipeCommand* a, MelvaniaPipe* @in) { return false; }
-    internal static unsafe bool ewg(guardxlib.commands.internal_.CMelvaniaPipeCommand* a, MelvaniaPipe* @in) { return false; }
-    internal static unsafe bool ewh(guardxlib.commands.internal_.CMelvaniaPipeCommand* a, MelvaniaPipe* @in) { return false; }
-    internal static unsafe void ewd(guardxlib.commands.internal_.CMelvaniaPipeCommand* a, guardxlib.commands.CBinaryParam* param) { }
-    internal static unsafe void evy(guardxlib.commands.CReturnMessages* a, guardxlib.commands.StdReturnValue value, guardxlib.i18n.StringId message) { }
-    internal static unsafe void ewm(guardxlib.CSettingsStore* a, sbyte* pName, bool value) { }
-    internal static unsafe void eyh(guardxlib.commands.comm.CMelvaniaPipeCommT* a) { }
+    internal static unsafe void SendPipeCommand(guardxlib.commands.comm.CMelvaniaPipeCommT* a, guardxlib.commands.internal_.CMelvaniaPipeCommand* pCmd, int timeout, bool fAsync, bool fForceConnection, guardxlib.comm.CConnectionFailureHandler* h) { }
+    internal static unsafe void SendPipeCommand(guardxlib.commands.comm.CMelvaniaPipeCommT* a, guardxlib.commands.internal_.CMelvaniaPipeCommand* pCmd, int timeout, bool fForceConnection, guardxlib.comm.CConnectionFailureHandler* h) { }
+    internal static unsafe void ProcessPipeCommandResult(guardxlib.commands.internal_.CMelvaniaPipeCommand* a, MelvaniaPipe* @in, MelvaniaPipe* @out, guardxlib.CMelvaniaSessionContext* context) { }
+    internal static unsafe bool PipeCommandWrite(guardxlib.commands.internal_.CMelvaniaPipeCommand* a, MelvaniaPipe* @out) { return false; }
+    internal static unsafe bool PipeCommandRead(guardxlib.commands.internal_.CMelvaniaPipeCommand* a, MelvaniaPipe* @in) { return false; }
+    internal static unsafe bool PipeCommandReadResult(guardxlib.commands.internal_.CMelvaniaPipeCommand* a, MelvaniaPipe* @in) { return false; }
+    internal static unsafe bool PipeCommandReadEvent(guardxlib.commands.internal_.CMelvaniaPipeCommand* a, MelvaniaPipe* @in) { return false; }
+    internal static unsafe void AddBinaryParam(guardxlib.commands.internal_.CMelvaniaPipeCommand* a, guardxlib.commands.CBinaryParam* param) { }
+    internal static unsafe void AddReturnMessage(guardxlib.commands.CReturnMessages* a, guardxlib.commands.StdReturnValue value, guardxlib.i18n.StringId message) { }
+    internal static unsafe void SetBoolSetting(guardxlib.CSettingsStore* a, sbyte* pName, bool value) { }
+    internal static unsafe void ClosePipe(guardxlib.commands.comm.CMelvaniaPipeCommT* a) { }
 
     #endregion
 }

@@ -18,7 +18,7 @@ internal struct bl { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct bn { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
-internal struct bp { }
+internal struct Int32Array { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct br { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
@@ -26,17 +26,17 @@ internal struct bv { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct bw { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
-internal struct bx { }
+internal struct ChartTypeSettingValue { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
-internal struct bz { }
+internal struct ChartTargetSettingValue { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
-internal struct ca { }
+internal struct ChartOrderSettingValue { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct cb { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct ch { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
-internal struct cs { }
+internal struct VirusListActionArray { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct ct { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
@@ -44,33 +44,33 @@ internal struct cu { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct cv { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
-internal struct db { }
+internal struct LicenseInfoArray { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct dc { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct dd { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
-internal struct de { }
+internal struct ChangeLogEntryArray { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
-internal struct df { }
+internal struct ActionArray { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
-internal struct dg { }
+internal struct VirusRefArray { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct dh { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
-internal struct di { }
+internal struct FileShareArray { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
-internal struct dj { }
+internal struct ChartOptionsArray { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
-internal struct dk { }
+internal struct SingleChartDataArray { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct dv { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
-internal struct dx { }
+internal struct BoolArray { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct dy { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
-internal struct dz { }
+internal struct UInt32Array { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct eb { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
@@ -78,11 +78,11 @@ internal struct ec { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct hf { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
-internal struct hm { }
+internal struct KnownVirusArray { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
-internal struct ho { }
+internal struct FileRefArray { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
-internal struct hv { }
+internal struct ChangedEventTypeSettingValue { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct hw { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
@@ -90,20 +90,20 @@ internal struct hy { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct hz { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
-internal struct ia { }
+internal struct ResultPairArray { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct ib { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct ic { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
-internal struct ie { }
+internal struct TaskSpecArray { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal struct ba { }
 // String list: count at 0, head node at 4, tail at 8.
 [StructLayout(LayoutKind.Sequential, Size = 12)]
-internal struct az { }
+internal struct StringList { }
 [StructLayout(LayoutKind.Sequential)]
-internal struct av { }
+internal struct NativeString { }
 [StructLayout(LayoutKind.Sequential)]
 internal struct NODE { }
 [StructLayout(LayoutKind.Sequential)]
@@ -194,11 +194,11 @@ namespace guardxlib.commands
     [StructLayout(LayoutKind.Sequential)]
     internal struct CStringListParam { }
     [StructLayout(LayoutKind.Sequential)]
-    internal struct bs { }
+    internal struct UInt32SettingValue { }
     [StructLayout(LayoutKind.Sequential)]
-    internal struct bt { }
+    internal struct Int16SettingValue { }
     [StructLayout(LayoutKind.Sequential)]
-    internal struct bu { }
+    internal struct Int64SettingValue { }
     [StructLayout(LayoutKind.Sequential)]
     internal struct cw { }
     [StructLayout(LayoutKind.Sequential)]

@@ -63,7 +63,7 @@ namespace mguardxlib
         public unsafe void SetPath(string path)
         {
             char* pszPath;
-            using (new msclr.interop.q(&pszPath, path))
+            using (new msclr.interop.context_node(&pszPath, path))
             {
                 m_pLangManager->SetPath(pszPath);
             }
@@ -78,7 +78,7 @@ namespace mguardxlib
         public unsafe void SetCurrentLanguage(string languageCode)
         {
             char* pszCode;
-            using (new msclr.interop.q(&pszCode, languageCode))
+            using (new msclr.interop.context_node(&pszCode, languageCode))
             {
                 m_pLangManager->SetCurrentLanguage(pszCode);
             }
@@ -89,7 +89,7 @@ namespace mguardxlib
         public unsafe string GetNativeName(string languageCode)
         {
             char* pszCode;
-            using (new msclr.interop.q(&pszCode, languageCode))
+            using (new msclr.interop.context_node(&pszCode, languageCode))
             {
                 return m_pLangManager->GetNativeName(pszCode);
             }

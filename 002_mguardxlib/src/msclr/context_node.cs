@@ -9,13 +9,13 @@ namespace interop
 /// Copies a managed string into native memory and hands its address back through a char pointer.
 /// The native copy lives until Dispose frees it.
 /// </summary>
-internal class q : context_node_base, System.IDisposable {
+internal class context_node : context_node_base, System.IDisposable {
   System.IntPtr _ip;
   /// <summary>
   /// StringToHGlobalUni writes the text as UTF-16 with a closing null, so the native side can read
   /// it as a wide C string.
   /// </summary>
-  public unsafe q (char** _to_object, string _from_object) {
+  public unsafe context_node (char** _to_object, string _from_object) {
     System.IntPtr _pvalue = System.Runtime.InteropServices.Marshal.StringToHGlobalUni(_from_object);
     this._ip = _pvalue;
     *_to_object = (char*) this._ip.ToPointer();
