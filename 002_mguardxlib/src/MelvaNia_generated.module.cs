@@ -69,9 +69,8 @@ internal static unsafe uint FileRefArrayAdd(FileRefArray* a, guardxlib.commands.
     // The element is copied into slot [count] before count is raised, so the returned value is the
     // index of the new element: with 3 elements the new one gets index 3 and count becomes 4.
     ConstructFileRef(*(int*)((byte*)a + 8) * 8 + *(int*)((byte*)a + 12), NewElement);
-    var count = (uint)(*(int*)((byte*)a + 8));
-    var index = count;
-    *(int*)((byte*)a + 8) = (int)count + 1;
+    var index = (uint)(*(int*)((byte*)a + 8));
+    *(int*)((byte*)a + 8) = (int)index + 1;
     return index;
 }
 [return: MarshalAs(UnmanagedType.U1)]
